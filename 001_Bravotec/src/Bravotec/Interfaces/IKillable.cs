@@ -1,0 +1,10 @@
+using UnityEngine;
+
+namespace Bravotec.Interfaces
+{
+    public interface IKillable
+    {
+
+        void Kill();
+    }
+}

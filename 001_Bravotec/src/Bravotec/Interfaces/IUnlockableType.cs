@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace Bravotec.Interfaces
+{
+    public interface IUnlockableType
+    {
+        UnlockType GetUnlockType();
+    }
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace Facebook
+{
+    /// <summary>
+    /// Delegate called when ShowUnity occurs
+    /// </summary>
+    public delegate void HideUnityDelegate(bool isUnityShown);
+}

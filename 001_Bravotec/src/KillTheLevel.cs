@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class KillTheLevel : MonoBehaviour {
+
+    public void KillLevel()
+    {
+        LevelGameManager.GetInstance().Win();
+    }
+}

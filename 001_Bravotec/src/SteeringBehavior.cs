@@ -1,0 +1,146 @@
+using UnityEngine;
+
+public class SteeringBehaviors
+{
+	public static Vector3 Seek(Vector3 A, Vector3 B)
+	{
+		return Vector3.Normalize(B - A);
+	}
+	
+	public static Vector3 Flee (Vector3 A, Vector3 B)
+	{
+		return Vector3.Normalize(A - B);		
+	}
+
+
+
+}
+
+
+
+
+public class SteeringBehaviors2D
+{
+
+	private MovingEntity2D mRefEntity;
+	
+	private Vector2 mVecAccumalteForce;
+	private Vector2 mVecHelperPosition;
+	
+	
+	public SteeringBehaviors2D(ref MovingEntity2D AIEntity)
+	{
+		mRefEntity = AIEntity;
+		mVecHelperPosition = new Vector2(0,0);
+	}
+
+	#region Manipulantes
+	#region GeneralBehaviors
+	public Vector2 Seek(Vector2 targetPos)
+	{
+		Vector2 desireVelocity = (targetPos - mRefEntity.ENTITY_POSITION).normalized * mRefEntity.ENTITY_MAX_SPEED;
+
+		return desireVelocity - mRefEntity.ENTITY_VELOCITY;
+	}
+
+	/// <summary>
+	/// Usa la logica del Seek para hacer que vaya a la posicion MANDADA y envie el StreeringForce contrario a este
+	/// Asi que hace que huya 
+	/// </summary>
+	/// <param name="targetPos"></param>
+	/// <returns></returns>
+	public Vector2 Flee(Vector2 targetPos, bool usePanicDistance = false, float panicDistance = 20)
+	{
+		if(usePanicDistance)
+		{
+			if(Vector2.Distance(mVecHelperPosition, mRefEntity.ENTITY_POSITION) > panicDistance)
+			{ return Vector2.zero; }
+		}
+
+		Vector2 desireVelocity = (mVecHelperPosition - targetPos).normalized * mRefEntity.ENTITY_MAX_SPEED;
+		
+		return desireVelocity - mRefEntity.ENTITY_VELOCITY;
+	}
+
+	/// <summary>
+	/// Implementa el uso de desaceleracion que requiere cuando va a llegar al objetivo
+	/// </summary>
+	/// <param name="targetPos"></param>
+	/// <param name="deceleration"></param>
+	/// <returns></returns>
+	public Vector2 Arrive(Vector2 targetPos, EnumDeceleration deceleration)
+	{
+		Vector2 toTargetVector = targetPos - mRefEntity.ENTITY_POSITION;
+
+		float dist = toTargetVector.magnitude;
+
+
+		if(dist > 0.0f)
+		{
+			const float AggrigationDuration = 0.3f;
+
+			float speed = 0;
+			
+			switch(deceleration)
+			{
+				case EnumDeceleration.slow:
+				speed = (dist/1) * AggrigationDuration;
+				break;
+				
+				case EnumDeceleration.normal:
+				speed = (dist/2) * AggrigationDuration;
+				break;
+				
+				case EnumDeceleration.fast:
+				speed = (dist/3) * AggrigationDuration;
+				break;
+			}
+
+
+			speed = Mathf.Min(speed, mRefEntity.ENTITY_MAX_SPEED);
+
+			Vector2 desireVelocity = toTargetVector * speed / dist;
+			
+			return desireVelocity - mRefEntity.ENTITY_VELOCITY;
+		}
+
+		return Vector2.zero;
+	}
+
+	public Vector2 Pursuit(MovingEntity2D entity)
+	{
+		return Vector2.zero;
+	}
+
+	public Vector2 Evade(MovingEntity2D entity)
+	{
+		return Vector2.zero;
+	}
+	#endregion
+	#endregion
+
+	#region ForceApplication
+	public void AddForce(Vector2 force)
+	{
+		mVecAccumalteForce += force;
+	}
+
+	public void AddAndCleanAccumulateForce(Vector2 force)
+	{
+		mVecAccumalteForce = Vector2.zero;
+
+		mVecAccumalteForce = force;
+	}
+	#endregion
+
+	#region CAlcular Force
+	public Vector2 Calculate()
+	{
+		Vector2 mVecSteeringForce = mVecAccumalteForce;
+
+		mVecAccumalteForce = Vector2.zero;
+
+		return mVecSteeringForce;	
+	}
+	#endregion
+}
