@@ -62,7 +62,7 @@ public class GeneralGameManager : MovingEntity2D
 		{	
 			switch(tutorialState)
 			{
-				case TutorialState.COMPLETE:
+				case TutorialState.Complete:
 					
 					return true;
 				default:

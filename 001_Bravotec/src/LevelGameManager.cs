@@ -2,11 +2,9 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using Bravotec;
-using Bravotec.Util;
 using Bravotec.Server;
 using Bravotec.Encryption;
-using Bravotec.Generics.GeneralData;
-using Bravotec.Generics.LevelGameData;
+using static Bravotec.Generics.GeneralData;
 
 public class LevelGameManager : MonoBehaviour {
     public Dictionary<string, GUTUObject> dicAllObjects;				// link al diccionario con todos los objetos compiled
@@ -182,7 +180,7 @@ public static LevelGameManager GetInstance(){
 		dicAllObjects[name].unlockedObject.IS_LOCKED = false;											// desbloquea
         dicAllObjects[name].unlockedObject.enumObjectState = UnlockState.Unlocked;
         StartCoroutine(SaveUObject(name));                             									// lo guarda
-		for(int i = 0; i < dicAllObjects[name].unlockedObject.nextToUnlockWhenUnlocked.Count; i++){		// desbloquea o completa todo lo que se abre con el unlock
+		for(int i = 0; i < dicAllObjects[name].unlockedObject.nextToUnlockWhenUnlocked.Length; i++){		// desbloquea o completa todo lo que se abre con el unlock
 			switch (dicAllObjects[name].unlockedObject.nextToUnlockWhenUnlocked[i].unlockedObject){
 				case UnlockState.Unlocked:
 				{
@@ -205,7 +203,7 @@ public static LevelGameManager GetInstance(){
 		dicAllObjects[name].unlockedObject.IS_COMPLETED = true;											// lo completa
 		dicAllObjects[name].unlockedObject.enumObjectState = UnlockState.Complete;
 		StartCoroutine(SaveUObject(name));																// lo guarda
-		for(int i = 0; i < dicAllObjects[name].unlockedObject.nextToUnlockWhenComplete.Count; i++){		// desbloquea o completa todo lo que se abre con el complete
+		for(int i = 0; i < dicAllObjects[name].unlockedObject.nextToUnlockWhenComplete.Length; i++){		// desbloquea o completa todo lo que se abre con el complete
 			switch (dicAllObjects[name].unlockedObject.nextToUnlockWhenComplete[i].unlockedObject){
 				case UnlockState.Unlocked:
 				{
@@ -223,10 +221,10 @@ public static LevelGameManager GetInstance(){
 	private IEnumerator SaveUObject(string name){														// guarda el objeto que sea
 		switch (dicAllObjects[name].unlockedType) 
 		{				
-			case UnlockType.Character: { ((Bravotec.Generics.GeneralData.UCharacter)dicAllObjects[name].unlockedObject).Save (name, true); break;}
-			case UnlockType.Achievement: { ((Bravotec.Generics.GeneralData.UAchievement)dicAllObjects[name].unlockedObject).Save (name, true);break;}
-			case UnlockType.Level: { ((Bravotec.Generics.GeneralData.UGameLevel)dicAllObjects[name].unlockedObject).Save (name, true);break;}
-			case UnlockType.Scene: { ((Bravotec.Generics.GeneralData.UGameScene)dicAllObjects[name].unlockedObject).Save (name, true);break;}
+			case UnlockType.Character: { ((UCharacter)dicAllObjects[name].unlockedObject).Save (name, true); break;}
+			case UnlockType.Achievement: { ((UAchievement)dicAllObjects[name].unlockedObject).Save (name, true);break;}
+			case UnlockType.Level: { ((UGameLevel)dicAllObjects[name].unlockedObject).Save (name, true);break;}
+			case UnlockType.Scene: { ((UGameScene)dicAllObjects[name].unlockedObject).Save (name, true);break;}
 			case UnlockType.None: {break;}
 		}
 		yield return null;
@@ -600,27 +598,27 @@ public static LevelGameManager GetInstance(){
         {
             switch (e.Value.unlockedType)
             {
-            case UnlockType.Character: { ((Bravotec.Generics.GeneralData.UCharacter)dicAllObjects[e.Key].unlockedObject).Save(e.Key, false); break; }
-            case UnlockType.Achievement: { ((Bravotec.Generics.GeneralData.UAchievement)dicAllObjects[e.Key].unlockedObject).Save(e.Key, false); break; }
-            case UnlockType.Level: { ((Bravotec.Generics.GeneralData.UGameLevel)dicAllObjects[e.Key].unlockedObject).Save(e.Key, false); break; }
-            case UnlockType.Scene: { ((Bravotec.Generics.GeneralData.UGameScene)dicAllObjects[e.Key].unlockedObject).Save(e.Key, false); break; }
+            case UnlockType.Character: { ((UCharacter)dicAllObjects[e.Key].unlockedObject).Save(e.Key, false); break; }
+            case UnlockType.Achievement: { ((UAchievement)dicAllObjects[e.Key].unlockedObject).Save(e.Key, false); break; }
+            case UnlockType.Level: { ((UGameLevel)dicAllObjects[e.Key].unlockedObject).Save(e.Key, false); break; }
+            case UnlockType.Scene: { ((UGameScene)dicAllObjects[e.Key].unlockedObject).Save(e.Key, false); break; }
             case UnlockType.None: {break;}
             }
         }
     }
 
     public void ResetGameProgression() {
-        if (System.IO.Directory.Exists(Constants.Game.PersistentBinaryFileCharacterPath))
+        if (System.IO.Directory.Exists(Bravotec.Constants.Game.PersistentBinaryFileCharacterPath))
         {
-            System.IO.Directory.Delete(Constants.Game.PersistentBinaryFileCharacterPath, true);
+            System.IO.Directory.Delete(Bravotec.Constants.Game.PersistentBinaryFileCharacterPath, true);
         }
-        if (System.IO.Directory.Exists(Constants.Game.PersistentBinaryFileLevelPath))
+        if (System.IO.Directory.Exists(Bravotec.Constants.Game.PersistentBinaryFileLevelPath))
         {
-            System.IO.Directory.Delete(Constants.Game.PersistentBinaryFileLevelPath, true);
+            System.IO.Directory.Delete(Bravotec.Constants.Game.PersistentBinaryFileLevelPath, true);
         }
-        if (System.IO.Directory.Exists(Constants.Game.PersistentBinaryFileScenePath))
+        if (System.IO.Directory.Exists(Bravotec.Constants.Game.PersistentBinaryFileScenePath))
         {
-            System.IO.Directory.Delete(Constants.Game.PersistentBinaryFileScenePath, true);
+            System.IO.Directory.Delete(Bravotec.Constants.Game.PersistentBinaryFileScenePath, true);
         }
         PlayerPrefs.DeleteAll();
         PlayerPrefs.Save();

@@ -5,7 +5,6 @@ using Bravotec.Server;
 using Bravotec.Constants;
 using Bravotec.Encryption;
 using System.Collections.Generic;
-using Bravotec.Server.Response_Templates;
 using MiniJSON;
 
 public class MiniGameTitleScreenUI : MonoBehaviour {

@@ -9,7 +9,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using Bravotec.Constants;
-using Bravotec.SoundManager;
 
 #region PoolProperties
 /// <summary>

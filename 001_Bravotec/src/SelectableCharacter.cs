@@ -1,6 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Bravotec.Generics.GeneralData;
+using static Bravotec.Generics.GeneralData;
 
 public class SelectableCharacter : MonoBehaviour {
 

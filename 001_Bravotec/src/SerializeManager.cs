@@ -1,7 +1,6 @@
 using UnityEngine;
-using Bravotec.Generics.GeneralData;
+using static Bravotec.Generics.GeneralData;
 using System.Runtime.Serialization.Formatters.Binary;
-using Bravotec.Util;
 using Bravotec.Server;
 using Bravotec.Generics;
 

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using Unibill.Impl;
 using Unibill;
 using Bravotec.Constants;
-using Bravotec.Serializer;
 using Bravotec.Encryption;
 using Bravotec.Server;
 

@@ -17,7 +17,7 @@ public class UAchievement : UnlockableObject, IUnlockableType, ISystemSaverLoade
 	
 	public override UnlockType GetUnlockType()
 	{
-		return enumObjectType = UnlockType.ACHIEVEMENT;
+		return enumObjectType = UnlockType.Achievement;
 	}
 	
 	/// <summary>

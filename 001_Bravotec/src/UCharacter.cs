@@ -20,7 +20,7 @@ public class UCharacter : UnlockableObject, IUnlockableType, ISystemSaverLoader
 	
 	public override UnlockType GetUnlockType()
 	{
-		return enumObjectType = UnlockType.CHARACTER;
+		return enumObjectType = UnlockType.Character;
 	}
 	
 	/// <summary>

@@ -29,7 +29,7 @@ public class UGameLevel : UnlockableObject, IUnlockableType, ISystemSaverLoader 
 	
 	public override UnlockType GetUnlockType()
 	{
-		return enumObjectType = UnlockType.LEVEL;
+		return enumObjectType = UnlockType.Level;
 	}
 	
 	/// <summary>

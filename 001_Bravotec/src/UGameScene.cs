@@ -23,11 +23,11 @@ public class UGameScene : UnlockableObject, IUnlockableType, ISystemSaverLoader 
 		switch(enumObjectType)
 		{
 		
-			case UnlockType.SCENE:
-				return UnlockType.SCENE;
+			case UnlockType.Scene:
+				return UnlockType.Scene;
 				
 			default:
-				return enumObjectType = UnlockType.SCENE;
+				return enumObjectType = UnlockType.Scene;
 		}
     }
 

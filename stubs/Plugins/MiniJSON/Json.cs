@@ -1,0 +1,36 @@
+// Stand-in for the MiniJSON plug-in: Deserialize only, handed on to System.Text.Json.
+using System.Collections.Generic;
+using System.Linq;
+using System.Text.Json;
+
+namespace MiniJSON
+{
+    public static class Json
+    {
+        /// <summary>Objects give Dictionary&lt;string, object&gt;, arrays List&lt;object&gt;, whole numbers long,
+        /// other numbers double; null or text that is not JSON gives null.</summary>
+        public static object Deserialize(string json)
+        {
+            if (json == null) return null;
+            try
+            {
+                using (JsonDocument doc = JsonDocument.Parse(json)) return Convert(doc.RootElement);
+            }
+            catch (JsonException) { return null; }
+        }
+
+        static object Convert(JsonElement e)
+        {
+            switch (e.ValueKind)
+            {
+                case JsonValueKind.Object: return e.EnumerateObject().ToDictionary(p => p.Name, p => Convert(p.Value));
+                case JsonValueKind.Array: return e.EnumerateArray().Select(Convert).ToList();
+                case JsonValueKind.String: return e.GetString();
+                case JsonValueKind.Number: long l; return e.TryGetInt64(out l) ? (object)l : e.GetDouble();
+                case JsonValueKind.True: return true;
+                case JsonValueKind.False: return false;
+                default: return null;
+            }
+        }
+    }
+}

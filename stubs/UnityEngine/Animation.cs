@@ -1,0 +1,76 @@
+// Stand-in for Unity: Animator driven by a controller table (host content) and audio without sound.
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+    /// <summary>Host content: trigger -> the state it enters and the animation-event methods that state sends.</summary>
+    public class AnimatorController
+    {
+        public string initialState = "Idle";
+        public readonly Dictionary<string, KeyValuePair<string, string[]>> transitions = new Dictionary<string, KeyValuePair<string, string[]>>();
+        public AnimatorController On(string trigger, string state, params string[] events)
+        {
+            transitions[trigger] = new KeyValuePair<string, string[]>(state, events);
+            return this;
+        }
+    }
+
+    public struct AnimatorStateInfo
+    {
+        internal string state;
+        public bool IsName(string name) { return state == name; }
+    }
+
+    public class Animator : Behaviour
+    {
+        readonly List<string> pending = new List<string>();
+        AnimatorController table = new AnimatorController();
+        string current;
+
+        public AnimatorController controller { get { return table; } set { table = value ?? new AnimatorController(); current = null; } }
+        public string CurrentState { get { return current ?? table.initialState; } }
+
+        public void SetTrigger(string name) { if (!pending.Contains(name)) pending.Add(name); }
+        public void ResetTrigger(string name) { pending.Remove(name); }
+        public bool IsInTransition(int layerIndex) { return false; }
+        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo { state = CurrentState }; }
+
+        /// <summary>Called by the frame loop: a pending trigger with a transition enters its state and sends its events.</summary>
+        internal void Advance()
+        {
+            foreach (string trigger in pending.ToArray())
+            {
+                KeyValuePair<string, string[]> t;
+                if (!table.transitions.TryGetValue(trigger, out t)) continue;
+                pending.Remove(trigger);
+                current = t.Key;
+                foreach (string ev in t.Value)
+                    if (gameObject.activeInHierarchy) gameObject.SendMessage(ev);
+            }
+        }
+    }
+
+    public class AudioClip : Object { }
+
+    public class AudioListener : Behaviour
+    {
+        public static bool pause { get; set; }
+    }
+
+    public class AudioSource : Behaviour
+    {
+        public AudioClip clip { get; set; }
+        public bool loop { get; set; }
+        public float volume { get; set; } = 1f;
+        public bool playOnAwake { get; set; } = true;
+        public bool isPlaying { get; private set; }
+        /// <summary>The clips played once through PlayOneShot, in order (no sound is made).</summary>
+        public readonly List<AudioClip> oneShots = new List<AudioClip>();
+        public void Play() { isPlaying = true; }
+        public void Pause() { isPlaying = false; }
+        public void UnPause() { isPlaying = true; }
+        public void Stop() { isPlaying = false; }
+        public void PlayOneShot(AudioClip clip, float volumeScale) { oneShots.Add(clip); }
+    }
+}
