@@ -1,0 +1,63 @@
+using System.Linq;
+using System.Threading;
+using UnityEngine;
+using Xunit;
+
+public class MovementTests : GameTest
+{
+    MovingEntity2D Entity(float x, float maxSpeed, float mass = 1f)
+    {
+        MovingEntity2D e = Make<MovingEntity2D>("Entity");
+        e.transform.position = new Vector3(x, 0, 0);
+        e.mfMaxSpeed = maxSpeed;
+        e.mfMass = mass;
+        e.mbConstantVelocity = true;
+        Engine.Step();
+        return e;
+    }
+
+    [Fact]
+    public void SeekAndArriveMoveTheEntityTowardTheTargetWithinMaxSpeed()
+    {
+        MovingEntity2D e = Entity(0f, 2f);
+        e.mSteerBehavior.AddForce(e.mSteerBehavior.Seek(new Vector2(10, 0)) * 1000f);
+        Engine.Step();
+        Assert.Equal(2f, e.ENTITY_VELOCITY.x, 3);
+        Assert.Equal(2f / 30f, e.transform.position.x, 3);
+        Assert.Equal(new Vector2(1, 0), e.ENTITY_HEADING);
+
+        Vector2 arrive = e.mSteerBehavior.Arrive(new Vector2(e.ENTITY_POSITION.x + 1, 0), EnumDeceleration.slow);
+        Assert.True(arrive.x < 0, "one unit away at max speed, arriving brakes");
+        Assert.Equal(Vector2.zero, e.mSteerBehavior.Arrive(e.ENTITY_POSITION, EnumDeceleration.fast));
+
+        e.mSteerBehavior.AddForce(new Vector2(1, 0));
+        e.mSteerBehavior.AddForce(new Vector2(0, 2));
+        Assert.Equal(new Vector2(1, 2), e.mSteerBehavior.Calculate());
+        Assert.Equal(Vector2.zero, e.mSteerBehavior.Calculate());
+        Assert.Equal(new Vector3(-1, 0, 0), SteeringBehaviors.Flee(Vector3.zero, new Vector3(4, 0, 0)));
+    }
+
+    [Fact]
+    public void ElasticCollisionGivesTheVelocityAfterTheHit()
+    {
+        MovingEntity2D a = Entity(0f, 100f, 1f);
+        MovingEntity2D b = Entity(5f, 100f, 3f);
+        a.mSteerBehavior.AddForce(new Vector2(60, 0));
+        Engine.Step();
+        Assert.Equal(2f, a.ENTITY_VELOCITY.x, 3);
+        // (1-3)/4 * 2 + 0 = -1: the light one bounces back.
+        Assert.Equal(-1f, Physics.ElasticCollisionEntities(a, b).x, 3);
+        // 0 + 2*1/4 * 2 = 1: the heavy one is pushed on.
+        Assert.Equal(1f, Physics.ElasticCollisionEntities(b, a).x, 3);
+    }
+
+    [Fact]
+    public void MMsTartRunsItsJobOnABackgroundThreadAndLogsTheProgressEachFrame()
+    {
+        Make<MMsTART>("Loader");
+        Engine.Frames(3);
+        Assert.Contains(Logs, l => l.StartsWith("Warning") && l.Contains("OnCollisionEnter"));
+        Assert.Equal(3, Logs.Count(l => l == "Log: 0"));
+        Assert.DoesNotContain(Errors, l => true);
+    }
+}
