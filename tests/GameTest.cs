@@ -37,7 +37,7 @@ public abstract class GameTest : IDisposable
         Engine.ResourcesPath = ShippedResources;
         Engine.InternetReachable = true;
         Engine.DeviceId = Guid.NewGuid().ToString("N");
-        Environment.SetEnvironmentVariable("http_proxy", null);
+        Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:9");
         CultureInfo.CurrentCulture = new CultureInfo("en-US");
         Unibiller.ResetForTest();
         FB.ResetForTest();

@@ -24,22 +24,22 @@ namespace UnityEngine
 
     public class Animator : Behaviour
     {
-        readonly List<string> pending = new List<string>();
+        readonly Dictionary<string, int> pending = new Dictionary<string, int>();
         AnimatorController table = new AnimatorController();
         string current;
 
         public AnimatorController controller { get { return table; } set { table = value ?? new AnimatorController(); current = null; } }
         public string CurrentState { get { return current ?? table.initialState; } }
 
-        public void SetTrigger(string name) { if (!pending.Contains(name)) pending.Add(name); }
+        public void SetTrigger(string name) { if (!pending.ContainsKey(name)) pending[name] = Engine.FrameCount; }
         public void ResetTrigger(string name) { pending.Remove(name); }
         public bool IsInTransition(int layerIndex) { return false; }
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo { state = CurrentState }; }
 
-        /// <summary>Called by the frame loop: a pending trigger with a transition enters its state and sends its events.</summary>
+        /// <summary>Called by the frame loop: a trigger set in an earlier frame that has a transition enters its state and sends its events.</summary>
         internal void Advance()
         {
-            foreach (string trigger in pending.ToArray())
+            foreach (string trigger in pending.Where(p => p.Value < Engine.FrameCount).Select(p => p.Key).ToArray())
             {
                 KeyValuePair<string, string[]> t;
                 if (!table.transitions.TryGetValue(trigger, out t)) continue;

@@ -158,6 +158,9 @@ namespace UnityEngine
                         if (c is MonoBehaviour mb && !mb.destroyed && go.activeInHierarchy) Call(mb, "OnLevelWasLoaded", index, false);
         }
 
+        /// <summary>GameObject.Find that also finds inactive objects (the host's commands).</summary>
+        public static GameObject Find(string nameOrPath, bool includeInactive) { return GameObject.Find(nameOrPath, includeInactive); }
+
         internal static void RequestScene(string name) { pendingScene = name; }
 
         // ---- frames ----

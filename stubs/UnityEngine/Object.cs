@@ -112,7 +112,6 @@ namespace UnityEngine
         public void SendMessage(string methodName) { SendMessage(methodName, null); }
         public void SendMessage(string methodName, object value)
         {
-            if (!activeInHierarchy) return;
             bool received = false;
             foreach (Component c in components.ToArray())
                 if (c is MonoBehaviour mb && !c.destroyed)
@@ -120,13 +119,14 @@ namespace UnityEngine
             if (!received) Debug.LogError("SendMessage " + methodName + " has no receiver! (" + name + ")");
         }
 
-        public static GameObject Find(string name)
+        public static GameObject Find(string name) { return Engine.Find(name, false); }
+        internal static GameObject Find(string name, bool includeInactive)
         {
             string[] path = name.TrimStart('/').Split('/');
             bool rooted = name.StartsWith("/");
             foreach (GameObject go in Engine.objects.ToArray())
             {
-                if (go.destroyed || !go.activeInHierarchy || go.name != path[path.Length - 1]) continue;
+                if (go.destroyed || (!includeInactive && !go.activeInHierarchy) || go.name != path[path.Length - 1]) continue;
                 Transform t = go.transform;
                 bool ok = true;
                 for (int i = path.Length - 2; i >= 0 && ok; i--)
