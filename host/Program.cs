@@ -43,7 +43,7 @@ public static class Program
         start.levelName = level;
     }
 
-    static List<string> Split(string line)
+    public static List<string> Split(string line)
     {
         List<string> parts = new List<string>();
         bool quoted = false;

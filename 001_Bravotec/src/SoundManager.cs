@@ -116,7 +116,7 @@ public class SoundManager : MonoBehaviour
     public void ActiveSounManager(bool Value)
     {
         isSoundEnable = Value;
-        AudioListener.pause = Value;
+        AudioListener.pause = !Value;
     }
 
     void OnApplicationQuit()
