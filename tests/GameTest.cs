@@ -41,6 +41,7 @@ public abstract class GameTest : IDisposable
         CultureInfo.CurrentCulture = new CultureInfo("en-US");
         Unibiller.ResetForTest();
         FB.ResetForTest();
+        ChartboostSDK.Chartboost.ResetForTest();
         Application.logMessageReceived += Capture;
     }
 

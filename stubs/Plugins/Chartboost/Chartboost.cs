@@ -24,5 +24,8 @@ namespace ChartboostSDK
             Debug.Log("Chartboost stand-in: interstitial shown at " + location);
             didCloseInterstitial?.Invoke(location);
         }
+
+        /// <summary>Tests only: forget the handlers (a new process).</summary>
+        internal static void ResetForTest() { didCloseInterstitial = null; }
     }
 }

@@ -79,12 +79,13 @@ public static class Unibiller
         onTransactionsRestored?.Invoke(true);
     }
 
-    /// <summary>Tests only: a paid purchase of this item, as the store would report it.</summary>
-    internal static void CompletePaidPurchaseForTest(string id)
+    /// <summary>Tests only: a paid purchase of this item, reported as the store would (notify false: paid earlier,
+    /// on another install, so only a restore finds it).</summary>
+    internal static void CompletePaidPurchaseForTest(string id, bool notify = true)
     {
         PurchasableItem item = GetPurchasableItemById(id);
         paid[id] = GetPurchaseCount(item) + 1;
-        onPurchaseCompleteEvent?.Invoke(new PurchaseEvent(item));
+        if (notify) onPurchaseCompleteEvent?.Invoke(new PurchaseEvent(item));
     }
 
     /// <summary>Tests only: forget handlers, state and paid items (a new process).</summary>
