@@ -290,6 +290,7 @@ public static class Content
     static GameObject Tire()
     {
         TireWin tire = Add<TireWin>(Obj("Tire"));
+        Add<Rigidbody2D>(tire.gameObject).isKinematic = true;
         Anim(tire.gameObject, "Idle", new AnimatorController().On("Shine", "Shine", "ShineEnd_Event"));
         GameObject win = Obj("WinAnimation", tire.gameObject);
         tire._animVictory = Anim(win, "Idle", new AnimatorController().On("Win", "Win", "AnimationEnd"));
