@@ -245,18 +245,39 @@ public static class Content
         return arrow.gameObject;
     }
 
-    static GameObject Player(string character)
+    /// <summary>What both kickers share: layer 9, a wide collider to drag on, a Kick that calls KickBall, and the arrow and ball points.</summary>
+    static Transform[] Kicker(MyObject player)
     {
-        GamePlayer player = Add<GamePlayer>(Obj(character));
         player.gameObject.layer = 9;
         player.GetComponent<BoxCollider2D>().size = new Vector2(4, 4);
         Anim(player.gameObject, "Idle", new AnimatorController().On("Kick", "Kick", "PlaySound", "KickBall"));
-        player._arrowPoint = Obj("ArrowPoint", player.gameObject, true, 0.5f, 0.5f).transform;
-        player._ballPoint = Obj("BallPoint", player.gameObject, true, 0.8f, -0.8f).transform;
-        player.objBall = Enumerable.Range(0, 6).Select(i =>
+        return new[] { Obj("ArrowPoint", player.gameObject, true, 0.5f, 0.5f).transform, Obj("BallPoint", player.gameObject, true, 0.8f, -0.8f).transform };
+    }
+
+    /// <summary>The six balls in the order Normal, Soccer, Beach, Rugby, Bowling, Bomb, at the ball point.</summary>
+    static GameObject[] KickerBalls<T>(GameObject player, System.Action<T, int> setup) where T : MyObject
+    {
+        return Enumerable.Range(0, 6).Select(i =>
         {
-            Ball ball = Add<Ball>(Obj(Balls[i], player.gameObject, true, 0.8f, -0.8f));
+            T ball = Add<T>(Obj(Balls[i], player, true, 0.8f, -0.8f));
             ball.gameObject.layer = 8;
+            ball.GetComponent<CircleCollider2D>().radius = 0.3f;
+            Add<Rigidbody2D>(ball.gameObject);
+            Add<SpriteRenderer>(ball.gameObject);
+            Anim(ball.gameObject, "Idle", new AnimatorController().On("Destroy", "Destroy", "PlayDestroySound", "EventRespawn"));
+            setup(ball, i);
+            return ball.gameObject;
+        }).ToArray();
+    }
+
+    static GameObject Player(string character)
+    {
+        GamePlayer player = Add<GamePlayer>(Obj(character));
+        Transform[] points = Kicker(player);
+        player._arrowPoint = points[0];
+        player._ballPoint = points[1];
+        player.objBall = KickerBalls<Ball>(player.gameObject, (ball, i) =>
+        {
             ball._ballType = BallTypes[i];
             ball._materialForce = 300;
             ball._lifeTime = 3;
@@ -264,12 +285,7 @@ public static class Content
             ball._forceOfImpact = BallTypes[i] == BallType.Bowling ? 2 : 1;
             ball.soundHitByPlayer = "ball_hit";
             ball.soundHitFloor = "ball_floor";
-            ball.GetComponent<CircleCollider2D>().radius = 0.3f;
-            Add<Rigidbody2D>(ball.gameObject);
-            Add<SpriteRenderer>(ball.gameObject);
-            Anim(ball.gameObject, "Idle", new AnimatorController().On("Destroy", "Destroy", "PlayDestroySound", "EventRespawn"));
-            return ball.gameObject;
-        }).ToArray();
+        });
         return player.gameObject;
     }
 
@@ -315,26 +331,18 @@ public static class Content
         CameraAndEvents();
         MiniGamePlayer player = Add<MiniGamePlayer>(Obj("MiniGamePlayer", null, true, -7f, -2.62f));
         player.tag = "MiniGame Player";
-        player.gameObject.layer = 9;
-        player.GetComponent<BoxCollider2D>().size = new Vector2(4, 4);
-        Anim(player.gameObject, "Idle", new AnimatorController().On("Kick", "Kick", "PlaySound", "KickBall"));
-        player._arrowPoint = Obj("ArrowPoint", player.gameObject, true, 0.5f, 0.5f).transform;
-        player._ballPoint = Obj("BallPoint", player.gameObject, true, 0.8f, -0.8f).transform;
-        player.objBall = Enumerable.Range(0, 6).Select(i =>
+        Transform[] points = Kicker(player);
+        player._arrowPoint = points[0];
+        player._ballPoint = points[1];
+        player.objBall = KickerBalls<MiniGameBall>(player.gameObject, (ball, i) =>
         {
-            MiniGameBall ball = Add<MiniGameBall>(Obj(Balls[i], player.gameObject, true, 0.8f, -0.8f));
-            ball.gameObject.layer = 8;
             ball._ballType = BallTypes[i];
             ball.ballScoreValue = 10 * (i + 1);
             ball._materialForce = 300;
             ball._lifeTime = 3;
             ball.soundHitByPlayer = "ball_hit";
             ball.soundHitFloor = "ball_floor";
-            Add<Rigidbody2D>(ball.gameObject);
-            Add<SpriteRenderer>(ball.gameObject);
-            Anim(ball.gameObject, "Idle", new AnimatorController().On("Destroy", "Destroy", "PlayDestroySound", "EventRespawn"));
-            return ball.gameObject;
-        }).ToArray();
+        });
 
         GameObject canvas = Obj("Canvas");
         MiniGameUI ui = Add<MiniGameUI>(Obj("MiniGameUI", canvas));

@@ -63,6 +63,16 @@ public class EventTests : SceneTest
         Assert.True(Active("Canvas/TitleScreen"));
     }
 
+    static void Fill(string name, string email, string password, string confirmation)
+    {
+        Cmd("type RegisterUserName " + name);
+        Cmd("type RegisterEmail " + email);
+        Cmd("type RegisterPassword " + password);
+        Cmd("type RegisterPasswordConfirmation " + confirmation);
+        Cmd("call MiniGameTitle Register");
+        Cmd("frames 2");
+    }
+
     [Fact]
     public void RegistrationAndLogInCheckTheirFieldsAndTheServersAnswer()
     {
@@ -71,19 +81,11 @@ public class EventTests : SceneTest
         Cmd("call MiniGameTitle OpenEventRegister");
         Cmd("call MiniGameTitle Register");
         Assert.Equal("Please fill in every field.", TextOf("GenericPopUpText"));
-        Cmd("type RegisterUserName " + name);
-        Cmd("type RegisterEmail " + name + "@mail.test");
-        Cmd("type RegisterPassword secret");
-        Cmd("type RegisterPasswordConfirmation secreto");
-        Cmd("call MiniGameTitle Register");
+        Fill(name, name + "@mail.test", "secret", "secreto");
         Assert.Equal("The passwords do not match.", TextOf("GenericPopUpText"));
-        Cmd("type RegisterPasswordConfirmation secret");
-        Cmd("type RegisterEmail not-an-address");
-        Cmd("call MiniGameTitle Register");
+        Fill(name, "not-an-address", "secret", "secret");
         Assert.Equal("That email address is not valid.", TextOf("GenericPopUpText"));
-        Cmd("type RegisterEmail " + name + "@mail.test");
-        Cmd("call MiniGameTitle Register");
-        Cmd("frames 2");
+        Fill(name, name + "@mail.test", "secret", "secret");
         Cmd("wait 1");
         Assert.Equal(3, Engine.LoadedSceneIndex);
         Assert.Equal(name, UserPlayerManager.GetInstance().USERNAME);
@@ -91,17 +93,9 @@ public class EventTests : SceneTest
         Engine.Reset();
         Content.Register();
         Boot(5);
-        Cmd("type RegisterUserName " + name);
-        Cmd("type RegisterEmail other@mail.test");
-        Cmd("type RegisterPassword x");
-        Cmd("type RegisterPasswordConfirmation x");
-        Cmd("call MiniGameTitle Register");
-        Cmd("frames 2");
+        Fill(name, "other@mail.test", "x", "x");
         Assert.Equal("That user name is taken.", TextOf("GenericPopUpText"));
-        Cmd("type RegisterUserName new" + name);
-        Cmd("type RegisterEmail " + name + "@mail.test");
-        Cmd("call MiniGameTitle Register");
-        Cmd("frames 2");
+        Fill("new" + name, name + "@mail.test", "x", "x");
         Assert.Equal("That email address is already registered.", TextOf("GenericPopUpText"));
 
         Cmd("call MiniGameTitle LogIn");
