@@ -83,12 +83,14 @@ public static class Program
                 if ((go = Target(c[1])) != null) Engine.Run(() => go.SetActive(c[2] == "true"));
                 break;
             case "type":
-                if ((go = Target(c[1])) != null) go.GetComponent<InputField>().text = c.Count > 2 ? string.Join(" ", c.Skip(2)) : string.Empty;
+                if ((go = Target(c[1])) == null) break;
+                if (go.GetComponent<Slider>() != null) go.GetComponent<Slider>().value = F(c[2]);
+                else go.GetComponent<InputField>().text = c.Count > 2 ? string.Join(" ", c.Skip(2)) : string.Empty;
                 break;
             case "touch":
                 List<Touch> touches = new List<Touch>();
                 for (int i = 1; i + 2 < c.Count; i += 3)
-                    touches.Add(new Touch { phase = (TouchPhase)Enum.Parse(typeof(TouchPhase), c[i], true), position = new Vector2(F(c[i + 1]), F(c[i + 2])), fingerId = touches.Count });
+                    touches.Add(new Touch { phase = (TouchPhase)Enum.Parse(typeof(TouchPhase), c[i], true), position = new Vector2(F(c[i + 1]), F(c[i + 2])) });
                 Input.touches = touches.ToArray();
                 if (touches.Count > 0) Input.mousePosition = touches[0].position;
                 Engine.Step();
@@ -107,22 +109,26 @@ public static class Program
         return true;
     }
 
-    /// <summary>Prints what a player would see: every active Text, InputField and popup.</summary>
+    /// <summary>Prints what a player would see: every active Text, InputField and popup, the sprites shown in the
+    /// world (which ball is ready) and the camera's zoom.</summary>
     static void Screen()
     {
         foreach (GameObject go in AllActive())
         {
             Text t = go.GetComponent<Text>();
             InputField f = go.GetComponent<InputField>();
+            SpriteRenderer s = go.GetComponent<SpriteRenderer>();
             if (t != null && t.enabled && t.text.Length > 0) Console.WriteLine("  [text] " + PathOf(go) + ": " + t.text);
             if (f != null) Console.WriteLine("  [input] " + PathOf(go) + ": " + f.text);
             if (go.name.IndexOf("popup", StringComparison.OrdinalIgnoreCase) >= 0) Console.WriteLine("  [popup] " + PathOf(go));
+            if (s != null && s.enabled && go.GetComponent<MyObject>() != null) Console.WriteLine("  [sprite] " + PathOf(go));
         }
+        if (Camera.main != null) Console.WriteLine("  [camera] orthographicSize " + Camera.main.orthographicSize.ToString("0.00", CultureInfo.InvariantCulture));
     }
 
     static IEnumerable<GameObject> AllActive()
     {
-        foreach (string root in new[] { "Canvas", "_UIManager", "_LevelOverlay" })
+        foreach (string root in new[] { "Canvas", "_UIManager", "_LevelOverlay", "_Player", "MiniGamePlayer" })
         {
             GameObject r = Engine.Find(root, false);
             if (r != null) foreach (GameObject g in Tree(r)) yield return g;

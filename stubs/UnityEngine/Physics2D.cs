@@ -23,7 +23,7 @@ namespace UnityEngine
 
     public class BoxCollider2D : Collider2D
     {
-        public Vector2 size = Vector2.one;
+        public Vector2 size = new Vector2(1, 1);
         internal override Vector3 Size { get { return new Vector3(size.x, size.y, 0); } }
     }
 
@@ -36,10 +36,8 @@ namespace UnityEngine
 
     public class Collision2D
     {
-        internal Collision2D(GameObject other) { gameObject = other; collider = other.GetComponent<Collider2D>(); }
+        internal Collision2D(GameObject other) { gameObject = other; }
         public GameObject gameObject { get; private set; }
-        public Collider2D collider { get; private set; }
-        public Transform transform { get { return gameObject.transform; } }
     }
 
     public class Rigidbody2D : Component

@@ -14,7 +14,7 @@ namespace UnityEngine
         public static float time { get; internal set; }
     }
 
-    public enum LogType { Error, Assert, Warning, Log, Exception }
+    public enum LogType { Error, Warning, Log, Exception }
 
     public static class Debug
     {
@@ -194,7 +194,6 @@ namespace UnityEngine
     {
         public TouchPhase phase { get; set; }
         public Vector2 position { get; set; }
-        public int fingerId { get; set; }
     }
 
     public enum LocationServiceStatus { Stopped, Initializing, Running, Failed }

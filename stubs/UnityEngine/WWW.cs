@@ -15,7 +15,7 @@ namespace UnityEngine
         public void AddField(string fieldName, int i) { AddField(fieldName, i.ToString()); }
     }
 
-    public class WWW : IDisposable
+    public class WWW
     {
         static readonly Dictionary<string, HttpClient> clients = new Dictionary<string, HttpClient>();
         readonly Task<Tuple<byte[], string>> request;
@@ -27,14 +27,11 @@ namespace UnityEngine
         public WWW(string url) : this(url, null) { }
         public WWW(string url, WWWForm form)
         {
-            this.url = url;
             request = Task.Run(() => Fetch(url, form));
         }
 
-        public string url { get; private set; }
         public bool isDone { get { return request.IsCompleted; } }
         public string error { get { WaitDone(); return failure; } }
-        public byte[] bytes { get { WaitDone(); return body; } }
         public string text { get { WaitDone(); return System.Text.Encoding.UTF8.GetString(body); } }
         public Texture2D texture { get { WaitDone(); return tex ?? (tex = Texture2D.FromPng(body)); } }
 
@@ -81,8 +78,6 @@ namespace UnityEngine
             }
             catch (Exception ex) { return Tuple.Create(new byte[0], ex.GetBaseException().Message); }
         }
-
-        public void Dispose() { }
     }
 
     public class Texture2D : Object
@@ -103,8 +98,7 @@ namespace UnityEngine
     public class Sprite : Object
     {
         public Texture2D texture { get; private set; }
-        public Rect rect { get; private set; }
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) { return new Sprite { texture = texture, rect = rect, name = string.Empty }; }
+        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) { return new Sprite { texture = texture, name = string.Empty }; }
         /// <summary>A named placeholder sprite (host content; art is blank).</summary>
         public static Sprite Placeholder(string name) { return new Sprite { name = name }; }
     }
