@@ -61,3 +61,46 @@ public class MovementTests : GameTest
         Assert.DoesNotContain(Errors, l => true);
     }
 }
+
+public class HelperTests : GameTest
+{
+    class Counter : State<string>
+    {
+        public string log = string.Empty;
+        readonly string name;
+        public Counter(string name) { this.name = name; }
+        public override void Enter() { log += name + ".enter "; }
+        public override void Execute(float delta) { log += name + ".run "; }
+        public override void Exit() { log += name + ".exit "; }
+    }
+
+    [Fact]
+    public void RotateAssignLayerConvertersAndTheStateMachine()
+    {
+        Rotate spinner = Make<Rotate>("Spinner");
+        AssignLayer layered = Make<AssignLayer>("Layered");
+        layered.LayerToAssign = 12;
+        Engine.Frames(30);
+        Assert.Equal(12, layered.gameObject.layer);
+        Assert.Equal(100f, spinner.transform.eulerAngles.y, 0);
+
+        Assert.Equal(new Vector2(1, 2), new Vector3(1, 2, 3).convertTo());
+        Assert.Equal(new Vector3(4, 5, 0), new Vector2(4, 5).convertTo());
+        Assert.Equal(new Vector3(2, 3, 0), new Vector3(1, 1, 9).sum(new Vector2(1, 2)));
+        Assert.Equal(45f, Quaternion.identity.GetRotationInBaseToPosition(1, 1, Vector3.forward).eulerAngles.z, 3);
+
+        Counter a = new Counter("a"), b = new Counter("b");
+        FSM<string, string> fsm = new FSM<string, string>("owner");
+        fsm.AddState("A", a);
+        fsm.AddState("B", b);
+        fsm.Update(0.1f);
+        fsm.ChangeState("B");
+        fsm.ChangeState("missing");
+        fsm.Update(0.1f);
+        Assert.Equal("a.run a.exit ", a.log);
+        Assert.Equal("b.enter b.run ", b.log);
+        Assert.Same(a, fsm.GetLastState);
+        Assert.NotEqual(a.Id, b.Id);
+        Assert.Equal(a.Id, a.Id);
+    }
+}
