@@ -92,7 +92,6 @@ public static class Program
                 for (int i = 1; i + 2 < c.Count; i += 3)
                     touches.Add(new Touch { phase = (TouchPhase)Enum.Parse(typeof(TouchPhase), c[i], true), position = new Vector2(F(c[i + 1]), F(c[i + 2])) });
                 Input.touches = touches.ToArray();
-                if (touches.Count > 0) Input.mousePosition = touches[0].position;
                 Engine.Step();
                 break;
             case "collide":

@@ -167,6 +167,9 @@ public class InputTests : GameTest
         public override void OnDragg(Vector2 pos) { seen += "drag "; }
         public override void OnRelease(Vector2 pos) { seen += "release "; }
         public override void OnStationaryTouch(Vector2 pos) { seen += "still "; }
+        // Hides MyObject's mouse messages (touch 0 also acts as the mouse): only InputManager's routing counts here.
+        void OnMouseDrag() { }
+        void OnMouseUp() { }
     }
 
     [Fact]

@@ -50,10 +50,12 @@ public class LevelTests : SceneTest
         Material fill = Find("_Helper/Kick_Arrow(Clone)/Fill").GetComponent<SpriteRenderer>().material;
         Cmd("touch began " + Screen(p));
         Assert.True(Active("Kick_Arrow(Clone)"));
-        Input.mousePosition = new Vector3(float.Parse(Screen(p + new Vector2(1.5f, 1.2f)).Split(' ')[0]), float.Parse(Screen(p + new Vector2(1.5f, 1.2f)).Split(' ')[1]));
-        Engine.Run(() => Player.SendMessage("OnMouseDrag"));
+        // Touch 0 also acts as the mouse: the player gets OnMouseDrag and OnMouseUp through MyObject.
+        InputManager.GetInstace().enabled = false;
+        Cmd("touch moved " + Screen(p + new Vector2(1.5f, 1.2f)));
         Assert.True(fill.GetFloat("_Offset") > 0f);
-        Engine.Run(() => Player.SendMessage("OnMouseUp"));
+        Cmd("touch ended " + Screen(p + new Vector2(1.5f, 1.2f)));
+        InputManager.GetInstace().enabled = true;
         Assert.Equal(0f, fill.GetFloat("_Offset"));
         Assert.False(Active("Kick_Arrow(Clone)"));
         Cmd("frames 2");

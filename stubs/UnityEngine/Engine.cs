@@ -192,6 +192,7 @@ namespace UnityEngine
             List<MonoBehaviour> live = LiveBehaviours();
             foreach (MonoBehaviour mb in live)
                 if (!started.Contains(mb) && Alive(mb)) { started.Add(mb); Call(mb, "Start", null, false); }
+            MouseFromTouch();
             foreach (MonoBehaviour mb in live)
                 if (started.Contains(mb) && Alive(mb)) Call(mb, "Update", null, false);
             RunInvokes();
@@ -205,6 +206,26 @@ namespace UnityEngine
             foreach (Object o in destroyQueue.ToArray()) DestroyNow(o);
             destroyQueue.Clear();
             if (pendingScene != null) { string s = pendingScene; pendingScene = null; LoadScene(s, true); }
+        }
+
+        static GameObject mouseTarget;
+
+        /// <summary>As Unity simulates the mouse with touch 0: the collider it began on gets OnMouseDrag while it is
+        /// held and OnMouseUp when it ends.</summary>
+        static void MouseFromTouch()
+        {
+            if (Input.touches.Length == 0) return;
+            Touch t = Input.touches[0];
+            Input.mousePosition = t.position;
+            if (t.phase == TouchPhase.Began)
+            {
+                RaycastHit2D hit = Camera.main == null ? new RaycastHit2D() : Physics2D.Raycast(Camera.main.ScreenToWorldPoint(t.position), Vector2.zero);
+                mouseTarget = hit ? hit.transform.gameObject : null;
+                return;
+            }
+            if (mouseTarget == null || !mouseTarget.activeInHierarchy) return;
+            Contact(mouseTarget, t.phase == TouchPhase.Ended || t.phase == TouchPhase.Canceled ? "OnMouseUp" : "OnMouseDrag", null);
+            if (t.phase == TouchPhase.Ended || t.phase == TouchPhase.Canceled) mouseTarget = null;
         }
 
         static bool Alive(MonoBehaviour mb) { return !mb.destroyed && mb.enabled && mb.go != null && mb.go.activeInHierarchy; }
@@ -337,7 +358,7 @@ namespace UnityEngine
         {
             if (!target.activeInHierarchy) return;
             foreach (Component c in target.components.ToArray())
-                if (c is MonoBehaviour mb && !mb.destroyed) Call(mb, message, arg, true);
+                if (c is MonoBehaviour mb && !mb.destroyed) Call(mb, message, arg, arg != null);
         }
 
         // ---- destruction ----
