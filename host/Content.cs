@@ -306,14 +306,14 @@ public static class Content
     static GameObject Tire()
     {
         TireWin tire = Add<TireWin>(Obj("Tire"));
-        Add<Rigidbody2D>(tire.gameObject).isKinematic = true;
+        Add<Rigidbody2D>(tire.gameObject);
         Anim(tire.gameObject, "Idle", new AnimatorController().On("Shine", "Shine", "ShineEnd_Event"));
         GameObject win = Obj("WinAnimation", tire.gameObject);
         tire._animVictory = Anim(win, "Idle", new AnimatorController().On("Win", "Win", "AnimationEnd"));
         Add<AnimEvents>(win).winParent = tire;
         TireWinCollider goal = Add<TireWinCollider>(Obj("Goal", tire.gameObject));
         goal._tireWin = tire;
-        Add<BoxCollider2D>(goal.gameObject).isTrigger = true;
+        Add<BoxCollider2D>(goal.gameObject);
         return tire.gameObject;
     }
 
@@ -358,7 +358,7 @@ public static class Content
         GameObject tireRoot = Obj("TireRoot", null, true, 6f, -2f);
         tireRoot.tag = "MiniGame TireWin";
         MiniGameTire tire = Add<MiniGameTire>(Obj("MiniGameTire", tireRoot));
-        Add<BoxCollider2D>(tire.gameObject).isTrigger = true;
+        Add<BoxCollider2D>(tire.gameObject);
         tire.objRef = Obj("ScorePoint", tire.gameObject, true, 0, 1f).transform;
         Add<FacebookTest>(Obj("FacebookTest", canvas));
     }

@@ -29,12 +29,11 @@ namespace UnityEngine
         string current;
 
         public AnimatorController controller { get { return table; } set { table = value ?? new AnimatorController(); current = null; } }
-        public string CurrentState { get { return current ?? table.initialState; } }
 
         public void SetTrigger(string name) { if (!pending.ContainsKey(name)) pending[name] = Engine.FrameCount; }
         public void ResetTrigger(string name) { pending.Remove(name); }
         public bool IsInTransition(int layerIndex) { return false; }
-        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo { state = CurrentState }; }
+        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo { state = current ?? table.initialState }; }
 
         /// <summary>Called by the frame loop: a trigger set in an earlier frame that has a transition enters its state and sends its events.</summary>
         internal void Advance()
@@ -65,12 +64,10 @@ namespace UnityEngine
         public float volume { get; set; } = 1f;
         public bool playOnAwake { get; set; } = true;
         public bool isPlaying { get; private set; }
-        /// <summary>The clips played once through PlayOneShot, in order (no sound is made).</summary>
-        public readonly List<AudioClip> oneShots = new List<AudioClip>();
         public void Play() { isPlaying = true; }
         public void Pause() { isPlaying = false; }
         public void UnPause() { isPlaying = true; }
         public void Stop() { isPlaying = false; }
-        public void PlayOneShot(AudioClip clip, float volumeScale) { oneShots.Add(clip); }
+        public void PlayOneShot(AudioClip clip, float volumeScale) { }
     }
 }

@@ -328,16 +328,10 @@ namespace UnityEngine
             return System.Convert.ChangeType(arg, type);
         }
 
-        /// <summary>Sends a message to every live behaviour (OnApplicationPause, OnApplicationFocus).</summary>
-        public static void Broadcast(string name, object arg = null)
-        {
-            Run(() => { foreach (MonoBehaviour mb in LiveBehaviours()) Call(mb, name, arg, arg != null); });
-        }
-
         /// <summary>Quits the application: OnApplicationQuit to every object, then PlayerPrefs are written.</summary>
         public static void Quit()
         {
-            Broadcast("OnApplicationQuit");
+            Run(() => { foreach (MonoBehaviour mb in LiveBehaviours()) Call(mb, "OnApplicationQuit", null, false); });
             PlayerPrefs.Save();
         }
 

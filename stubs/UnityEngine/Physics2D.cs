@@ -7,15 +7,13 @@ namespace UnityEngine
 {
     public class Collider2D : Behaviour
     {
-        public bool isTrigger;
-        public Vector2 offset;
         internal virtual Vector3 Size { get { return Vector3.one; } }
         public Bounds bounds
         {
             get
             {
                 Vector3 s = transform.localScale;
-                return new Bounds(transform.position + (Vector3)offset, Vector3.Scale(Size, new Vector3(Mathf.Abs(s.x), Mathf.Abs(s.y), 1)));
+                return new Bounds(transform.position, Vector3.Scale(Size, new Vector3(Mathf.Abs(s.x), Mathf.Abs(s.y), 1)));
             }
         }
         internal virtual bool OverlapPoint(Vector2 p) { return bounds.Contains(p); }
