@@ -93,7 +93,8 @@ public class GameDataTests : GameTest
         Assert.Null(TXTLoader.LoadRelativeTxt("Map2", null));
         Assert.True(TXTLoader.ExistsLevelMap("Map1"));
         Assert.False(TXTLoader.ExistsLevelMap("Notes"));
-        Assert.Equal(string.Empty, TXTLoader.LoadTxtEdtior("Notes"));
+        Assert.Equal("first line", TXTLoader.LoadTxtEdtior("Notes"));
+        Assert.Equal(string.Empty, TXTLoader.LoadTxtEdtior("Missing"));
     }
 }
 

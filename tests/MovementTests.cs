@@ -35,6 +35,24 @@ public class MovementTests : GameTest
         Assert.Equal(new Vector2(1, 2), e.mSteerBehavior.Calculate());
         Assert.Equal(Vector2.zero, e.mSteerBehavior.Calculate());
         Assert.Equal(new Vector3(-1, 0, 0), SteeringBehaviors.Flee(Vector3.zero, new Vector3(4, 0, 0)));
+
+        // Flee, truncation and pursuit measure from the entity, not the origin.
+        MovingEntity2D away = Entity(10f, 2f);
+        Assert.Equal(new Vector2(2, 0), away.mSteerBehavior.Flee(new Vector2(5, 0), true));
+        Assert.Equal(Vector2.zero, away.mSteerBehavior.Flee(new Vector2(100, 0), true));
+        away.mSteerBehavior.AddForce(new Vector2(-90, 0));
+        Engine.Step();
+        Assert.Equal(new Vector2(-2, 0), away.ENTITY_VELOCITY);
+
+        // The target 10 ahead moves up at 2: look-ahead 10 / (2 + 2), so the chaser seeks 5 above it.
+        MovingEntity2D chaser = Entity(10f, 2f);
+        MovingEntity2D target = Entity(20f, 2f);
+        target.mSteerBehavior.AddForce(new Vector2(0, 60));
+        Engine.Step();
+        Vector2 toPrediction = (target.ENTITY_POSITION + new Vector2(0, 5) - chaser.ENTITY_POSITION).normalized * 2f;
+        Vector2 pursuit = chaser.mSteerBehavior.Pursuit(target);
+        Assert.Equal(toPrediction.x, pursuit.x, 3);
+        Assert.Equal(toPrediction.y, pursuit.y, 3);
     }
 
     [Fact]

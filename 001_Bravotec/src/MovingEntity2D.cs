@@ -158,10 +158,18 @@ public class MovingEntity2D : MyObject
         {
             vec.x = max;
         }
+        else if (vec.x < -max)
+        {
+            vec.x = -max;
+        }
 
         if (vec.y > max)
         {
             vec.y = max;
+        }
+        else if (vec.y < -max)
+        {
+            vec.y = -max;
         }
     }
 

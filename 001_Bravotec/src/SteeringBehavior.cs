@@ -53,11 +53,11 @@ public class SteeringBehaviors2D
 	{
 		if(usePanicDistance)
 		{
-			if(Vector2.Distance(mVecHelperPosition, mRefEntity.ENTITY_POSITION) > panicDistance)
+			if(Vector2.Distance(targetPos, mRefEntity.ENTITY_POSITION) > panicDistance)
 			{ return Vector2.zero; }
 		}
 
-		Vector2 desireVelocity = (mVecHelperPosition - targetPos).normalized * mRefEntity.ENTITY_MAX_SPEED;
+		Vector2 desireVelocity = (mRefEntity.ENTITY_POSITION - targetPos).normalized * mRefEntity.ENTITY_MAX_SPEED;
 		
 		return desireVelocity - mRefEntity.ENTITY_VELOCITY;
 	}
@@ -109,12 +109,23 @@ public class SteeringBehaviors2D
 
 	public Vector2 Pursuit(MovingEntity2D entity)
 	{
-		return Vector2.zero;
+		return Seek(PredictPosition(entity));
 	}
 
 	public Vector2 Evade(MovingEntity2D entity)
 	{
-		return Vector2.zero;
+		return Flee(PredictPosition(entity));
+	}
+
+	/// <summary>
+	/// Donde estara la entidad: su posicion mas su velocidad por el tiempo de anticipacion
+	/// (la distancia entre la velocidad maxima propia mas la velocidad de la entidad)
+	/// </summary>
+	private Vector2 PredictPosition(MovingEntity2D entity)
+	{
+		float lookAheadTime = (entity.ENTITY_POSITION - mRefEntity.ENTITY_POSITION).magnitude / (mRefEntity.ENTITY_MAX_SPEED + entity.ENTITY_VELOCITY.magnitude);
+
+		return entity.ENTITY_POSITION + entity.ENTITY_VELOCITY * lookAheadTime;
 	}
 	#endregion
 	#endregion

@@ -26,8 +26,8 @@ public class TXTLoader
 
     /// <summary>
     ///  Operative system: ALL
-    ///  Load the resource stored in the persistentdatapath in (android/ios / windows / other plataforms has the persistentdatapath)
-    ///  Return a string with the txt loaded has a monolith
+    ///  Load the first line of the txt that saveTxt stored in Resources under the dataPath
+    ///  Return an empty string when the file does not exist
     /// </summary>
     
     public static string LoadTxtEdtior(string fileName)
@@ -36,7 +36,7 @@ public class TXTLoader
         Debug.Log(Application.persistentDataPath);
         Debug.Log(Application.dataPath);
         Debug.Log(Application.absoluteURL);
-        string resSaving = Application.dataPath;
+        string resSaving = Application.dataPath + "/Resources/" + fileName + ".txt";
 #if UNITY_WEBGL && !UNITY_EDITOR
 			BravotecStorageLib.BravotecPlayerPrefs.SetString("MapDataToCall", fileName);
 			return "error";
