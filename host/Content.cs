@@ -127,6 +127,8 @@ public static class Content
         SoundLevelsControl sound = Add<SoundLevelsControl>(Obj("SoundLevels", canvas));
         sound.MusicSlider = Add<Slider>(Obj("MusicSlider", sound.gameObject));
         sound.SFXSlider = Add<Slider>(Obj("SFXSlider", sound.gameObject));
+        sound.MusicSlider.onValueChanged.AddListener(v => sound.MusicVolume());
+        sound.SFXSlider.onValueChanged.AddListener(v => sound.SFXVolume());
 
         MenubarAnimations bar = Add<MenubarAnimations>(Obj("Menubar", canvas));
         bar.anim = Anim(bar.gameObject, "NormalIDLE", new AnimatorController().On("Open", "OpenIDLE").On("Close", "NormalIDLE").On("CloseImmediately", "NormalIDLE"));
@@ -321,7 +323,7 @@ public static class Content
     {
         MiniGameUIScore score = Add<MiniGameUIScore>(Obj("ScoreUI"));
         score.score = Add<TextMesh>(score.gameObject);
-        Anim(score.gameObject, "Hidden", new AnimatorController().On("Init", "Show", "DestroyMyObject").On("Destroy", "Hidden"));
+        Anim(score.gameObject, "Hidden", new AnimatorController().On("Init", "Show", 1f, "DestroyMyObject").On("Destroy", "Hidden"));
         return score.gameObject;
     }
 

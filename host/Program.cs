@@ -83,7 +83,7 @@ public static class Program
                 break;
             case "type":
                 if ((go = Target(c[1])) == null) break;
-                if (go.GetComponent<Slider>() != null) go.GetComponent<Slider>().value = F(c[2]);
+                if (go.GetComponent<Slider>() != null) Engine.Run(() => go.GetComponent<Slider>().value = F(c[2]));
                 else go.GetComponent<InputField>().text = c.Count > 2 ? string.Join(" ", c.Skip(2)) : string.Empty;
                 break;
             case "touch":
@@ -107,8 +107,8 @@ public static class Program
         return true;
     }
 
-    /// <summary>Prints what a player would see: every active Text, InputField and popup, the sprites shown in the
-    /// world (which ball is ready) and the camera's zoom.</summary>
+    /// <summary>Prints what a player would see: every active Text, InputField, UI image, world text and popup, the sprites
+    /// shown in the world (which ball is ready) and the camera's zoom.</summary>
     static void Screen()
     {
         foreach (GameObject go in AllActive())
@@ -116,8 +116,12 @@ public static class Program
             Text t = go.GetComponent<Text>();
             InputField f = go.GetComponent<InputField>();
             SpriteRenderer s = go.GetComponent<SpriteRenderer>();
+            Image i = go.GetComponent<Image>();
+            TextMesh m = go.GetComponent<TextMesh>();
             if (t != null && t.enabled && t.text.Length > 0) Console.WriteLine("  [text] " + PathOf(go) + ": " + t.text);
             if (f != null) Console.WriteLine("  [input] " + PathOf(go) + ": " + f.text);
+            if (i != null && i.enabled && i.sprite != null) Console.WriteLine("  [image] " + PathOf(go) + ": " + (i.sprite.texture == null ? i.sprite.name : "texture " + i.sprite.texture.width + "x" + i.sprite.texture.height));
+            if (m != null && !string.IsNullOrEmpty(m.text)) Console.WriteLine("  [text] " + PathOf(go) + ": " + m.text);
             if (go.name.IndexOf("popup", StringComparison.OrdinalIgnoreCase) >= 0) Console.WriteLine("  [popup] " + PathOf(go));
             if (s != null && s.enabled && go.GetComponent<MyObject>() != null) Console.WriteLine("  [sprite] " + PathOf(go));
         }
@@ -126,7 +130,7 @@ public static class Program
 
     static IEnumerable<GameObject> AllActive()
     {
-        foreach (string root in new[] { "Canvas", "_UIManager", "_LevelOverlay", "_Player", "MiniGamePlayer" })
+        foreach (string root in new[] { "Canvas", "_UIManager", "_LevelOverlay", "_Player", "MiniGamePlayer", "Empty" })
         {
             GameObject r = Engine.Find(root, false);
             if (r != null) foreach (GameObject g in Tree(r)) yield return g;

@@ -206,10 +206,13 @@ public class LevelTests : SceneTest
         Assert.Equal("Soccer Ball", Find("PackageInfoContent/Soccer Ball/BallImage").GetComponent<Image>().sprite.name);
         Assert.Equal(clicks + 1, Count("PACK_CLICKED"));
 
-        GameObject content = Find("PackageInfoContent");
-        Engine.Run(() => Find("StoreWindow").GetComponent<StoreWindow>().ClearChildrens(content));
-        Cmd("frames 1");
-        Assert.Equal(0, content.transform.childCount);
+        // A button hands ClearChildrens its object; the next package then lists only its own rows.
+        Cmd("call StoreWindow ClearChildrens PackageInfoContent");
+        Cmd("active PopUpBallInfo false");
+        Cmd("call Package6 OnClicked");
+        Assert.Equal(new[] { "Bomb Ball", "Normal Ball" }, Find("PackageInfoContent").transform.Cast<Transform>().Select(t => t.name).OrderBy(n => n));
+        Assert.Equal("X 5", TextOf("PackageInfoContent/Bomb Ball/BallText"));
+        Assert.DoesNotContain(Errors, l => true);
         Engine.Run(() => Find("StoreWindow").GetComponent<StoreWindow>().DisplayPackageInfo("No Pack"));
         Assert.Contains("Log: Dev: StoreWindow, no se encontro el paquete a comprar", Logs);
     }

@@ -104,15 +104,19 @@ public class MenuTests : SceneTest
         Boot(3);
         SoundManager sound = SoundManager.GetInstance();
         Assert.Equal(1f, Find("MusicSlider").GetComponent<Slider>().value);
-        Find("MusicSlider").GetComponent<Slider>().value = 0.5f;
-        Cmd("call SoundLevels MusicVolume");
-        Assert.Equal(1f, sound.MusicVolume);
-        Cmd("call SoundLevels MusicVolume");
-        Assert.Equal(0.5f, sound.MusicVolume);
+        Cmd("type MusicSlider 0.4");
+        Assert.Equal(0.4f, sound.MusicVolume);
         Assert.True(sound.IsSoundPlaying("main-song"));
-        Find("MusicSlider").GetComponent<Slider>().value = 0f;
-        Find("SFXSlider").GetComponent<Slider>().value = 0f;
-        Cmd("call SoundLevels SFXVolume");
+        Engine.Quit();
+        Engine.Reset();
+        Content.Register();
+        Boot(3);
+        sound = SoundManager.GetInstance();
+        Assert.Equal(0.4f, Find("MusicSlider").GetComponent<Slider>().value);
+        Assert.Equal(0.4f, sound.MusicVolume);
+        Cmd("type SFXSlider 0");
+        Assert.True(sound.isSoundEnable);
+        Cmd("type MusicSlider 0");
         Assert.Equal(0f, sound.SFXVolume);
         Assert.False(sound.isSoundEnable);
 

@@ -37,7 +37,6 @@ public class AccountTests : SceneTest
         Engine.InternetReachable = false;
         int asks = Count("USER_EXISTS");
         Engine.Run(() => UserPlayerManager.GetInstance());
-        Engine.Step();
         Engine.InternetReachable = true;
         Engine.Frames(3);
         Assert.Equal(asks + 1, Count("USER_EXISTS"));

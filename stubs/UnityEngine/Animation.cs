@@ -9,10 +9,17 @@ namespace UnityEngine
     {
         public string initialState = "Idle";
         public readonly Dictionary<string, KeyValuePair<string, string[]>> transitions = new Dictionary<string, KeyValuePair<string, string[]>>();
+        /// <summary>A state's clip length in seconds: its events are sent at the clip's end (none given: when it is entered).</summary>
+        public readonly Dictionary<string, float> clipLengths = new Dictionary<string, float>();
         public AnimatorController On(string trigger, string state, params string[] events)
         {
             transitions[trigger] = new KeyValuePair<string, string[]>(state, events);
             return this;
+        }
+        public AnimatorController On(string trigger, string state, float clipLength, params string[] events)
+        {
+            clipLengths[state] = clipLength;
+            return On(trigger, state, events);
         }
     }
 
@@ -27,6 +34,8 @@ namespace UnityEngine
         readonly Dictionary<string, int> pending = new Dictionary<string, int>();
         AnimatorController table = new AnimatorController();
         string current;
+        string[] due;
+        float dueAt;
 
         public AnimatorController controller { get { return table; } set { table = value ?? new AnimatorController(); current = null; } }
 
@@ -35,7 +44,8 @@ namespace UnityEngine
         public bool IsInTransition(int layerIndex) { return false; }
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo { state = current ?? table.initialState }; }
 
-        /// <summary>Called by the frame loop: a trigger set in an earlier frame that has a transition enters its state and sends its events.</summary>
+        /// <summary>Called by the frame loop: a trigger set in an earlier frame that has a transition enters its state and sends its
+        /// events, at once or at the end of its clip if the state is still playing then.</summary>
         internal void Advance()
         {
             foreach (string trigger in pending.Where(p => p.Value < Engine.FrameCount).Select(p => p.Key).ToArray())
@@ -44,9 +54,18 @@ namespace UnityEngine
                 if (!table.transitions.TryGetValue(trigger, out t)) continue;
                 pending.Remove(trigger);
                 current = t.Key;
-                foreach (string ev in t.Value)
-                    if (gameObject.activeInHierarchy) gameObject.SendMessage(ev);
+                float length;
+                due = table.clipLengths.TryGetValue(current, out length) ? t.Value : null;
+                dueAt = Time.time + length;
+                if (due == null) Send(t.Value);
             }
+            if (due != null && Time.time + 1e-4f >= dueAt) { string[] events = due; due = null; Send(events); }
+        }
+
+        void Send(string[] events)
+        {
+            foreach (string ev in events)
+                if (gameObject.activeInHierarchy) gameObject.SendMessage(ev);
         }
     }
 

@@ -31,8 +31,8 @@ namespace UnityEngine
         /// <summary>Application.persistentDataPath.</summary>
         public static string PersistentDataPath = Environment.GetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH")
             ?? Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".local", "share", "unity-stand-in");
-        /// <summary>Application.internetReachability: false gives NotReachable.</summary>
-        public static bool InternetReachable = true;
+        /// <summary>Application.internetReachability: false gives NotReachable, and WWW's http requests fail. NETWORK=off starts offline.</summary>
+        public static bool InternetReachable = Environment.GetEnvironmentVariable("NETWORK") != "off";
         /// <summary>SystemInfo.deviceUniqueIdentifier; null reads the machine's id.</summary>
         public static string DeviceId;
 
@@ -323,6 +323,7 @@ namespace UnityEngine
             {
                 if (type == typeof(bool)) return bool.Parse(s);
                 if (type.IsEnum) return Enum.Parse(type, s);
+                if (type == typeof(GameObject)) return GameObject.Find(s, true);
                 return System.Convert.ChangeType(s, type, System.Globalization.CultureInfo.InvariantCulture);
             }
             return System.Convert.ChangeType(arg, type);
@@ -339,12 +340,14 @@ namespace UnityEngine
         /// <summary>A collision between a and b: OnCollisionEnter2D to both, each told of the other.</summary>
         public static void Collide(GameObject a, GameObject b)
         {
+            if (!a.activeInHierarchy || !b.activeInHierarchy) return;
             Run(() => { Contact(a, "OnCollisionEnter2D", new Collision2D(b)); Contact(b, "OnCollisionEnter2D", new Collision2D(a)); });
         }
 
         /// <summary>A trigger contact between a and b: OnTriggerEnter2D to both, with the other's collider.</summary>
         public static void Trigger(GameObject a, GameObject b)
         {
+            if (!a.activeInHierarchy || !b.activeInHierarchy) return;
             Run(() => { Contact(a, "OnTriggerEnter2D", b.GetComponent<Collider2D>()); Contact(b, "OnTriggerEnter2D", a.GetComponent<Collider2D>()); });
         }
 

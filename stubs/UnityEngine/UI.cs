@@ -21,7 +21,11 @@ namespace UnityEngine.UI
 
     public class Slider : MonoBehaviour
     {
-        public float value;
+        public class SliderEvent : Events.UnityEvent<float> { }
+        public SliderEvent onValueChanged = new SliderEvent();
+        float v;
+        /// <summary>Setting a different value raises onValueChanged.</summary>
+        public float value { get { return v; } set { if (v == value) return; v = value; onValueChanged.Invoke(v); } }
     }
 
     public class Scrollbar : MonoBehaviour
@@ -56,4 +60,12 @@ namespace UnityEngine.EventSystems
 namespace UnityEngine.Events
 {
     public delegate void UnityAction();
+    public delegate void UnityAction<T0>(T0 arg0);
+
+    public class UnityEvent<T0>
+    {
+        readonly System.Collections.Generic.List<UnityAction<T0>> calls = new System.Collections.Generic.List<UnityAction<T0>>();
+        public void AddListener(UnityAction<T0> call) { calls.Add(call); }
+        public void Invoke(T0 arg0) { foreach (UnityAction<T0> call in calls.ToArray()) call(arg0); }
+    }
 }

@@ -27,7 +27,8 @@ namespace UnityEngine
         public WWW(string url) : this(url, null) { }
         public WWW(string url, WWWForm form)
         {
-            request = Task.Run(() => Fetch(url, form));
+            bool offline = !Engine.InternetReachable;
+            request = Task.Run(() => Fetch(url, form, offline));
         }
 
         public bool isDone { get { return request.IsCompleted; } }
@@ -61,7 +62,7 @@ namespace UnityEngine
             }
         }
 
-        static async Task<Tuple<byte[], string>> Fetch(string url, WWWForm form)
+        static async Task<Tuple<byte[], string>> Fetch(string url, WWWForm form, bool offline)
         {
             try
             {
@@ -69,6 +70,7 @@ namespace UnityEngine
                 Uri uri;
                 if (!Uri.TryCreate(url, UriKind.Absolute, out uri)) return Tuple.Create(new byte[0], "malformed URL: " + url);
                 if (uri.IsFile) return File.Exists(uri.LocalPath) ? Tuple.Create(File.ReadAllBytes(uri.LocalPath), (string)null) : Tuple.Create(new byte[0], "Couldn't open file " + uri.LocalPath);
+                if (offline) return Tuple.Create(new byte[0], "Cannot resolve destination host");
                 HttpResponseMessage response = form == null
                     ? await Client().GetAsync(uri)
                     : await Client().PostAsync(uri, new FormUrlEncodedContent(form.fields));
