@@ -13,6 +13,7 @@ using Microsoft.AspNetCore.Hosting;
 using Microsoft.AspNetCore.Hosting.Server.Features;
 using Microsoft.AspNetCore.Http;
 using Microsoft.Extensions.DependencyInjection;
+using Microsoft.Extensions.Hosting;
 using Microsoft.Extensions.Logging;
 
 public class GameServer
@@ -176,6 +177,6 @@ public class GameServer
         if (args.Length < 1) { Console.Error.WriteLine("usage: Server http://127.0.0.1:PORT [event.json]"); Environment.Exit(2); }
         GameServer server = new GameServer(args.Length > 1 ? args[1] : Path.Combine(AppContext.BaseDirectory, "event.json"));
         Console.WriteLine("game server stand-in listening on " + server.Start(args[0]));
-        new System.Threading.ManualResetEvent(false).WaitOne();
+        server.app.WaitForShutdown();
     }
 }
