@@ -18,11 +18,12 @@ public class PoolTests : SceneTest
         GameObject handed = first.gameObject;
         pool.DestroyPoolObject(ref handed, "ScoreUI");
         Assert.Null(handed);
-        Assert.NotEqual(first.gameObject.activeSelf, second.gameObject.activeSelf);
-        Assert.Equal("PoolParent", (first.gameObject.activeSelf ? second : first).transform.parent.name);
+        Assert.False(first.gameObject.activeSelf);
+        Assert.Equal("PoolParent", first.transform.parent.name);
+        Assert.True(second.gameObject.activeSelf);
 
         MyObject again = pool.InstantiatePoolObject("ScoreUI", new Vector3(3, 0, 0));
-        Assert.True(again == first || again == second);
+        Assert.Same(first, again);
         Assert.True(again.gameObject.activeSelf);
         Assert.Null(again.transform.parent);
 

@@ -78,14 +78,14 @@ public class PoolManager : BaseManager<PoolManager>
             int _iterator = 0;
             foreach (MyObject currObject in i_list.m_ListGameObjects)
             {
+                _iterator++;
 
-                if (currObject == obj)
+                if (currObject.gameObject == obj)
                 {
 
                     break;
                 }
 
-                _iterator++;
             }
             if ((_iterator - 1 < 0))
             {
@@ -95,7 +95,7 @@ public class PoolManager : BaseManager<PoolManager>
             removeObj.transform.position = relativePosition;
             removeObj.gameObject.SetActive(false);
 
-            if (i_list.index > 2)
+            if (i_list.index > 1)
             {
                 MyObject replaceObj = i_list.m_ListGameObjects[i_list.index - 1];
                 i_list.m_ListGameObjects[i_list.index - 1] = removeObj;
