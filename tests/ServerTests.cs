@@ -37,8 +37,10 @@ public class AccountTests : SceneTest
         Engine.InternetReachable = false;
         int asks = Count("USER_EXISTS");
         Engine.Run(() => UserPlayerManager.GetInstance());
+        Engine.Frames(5);
+        Assert.Equal(asks, Count("USER_EXISTS"));
         Engine.InternetReachable = true;
-        Engine.Frames(3);
+        Engine.Frames(5);
         Assert.Equal(asks + 1, Count("USER_EXISTS"));
     }
 }

@@ -286,6 +286,7 @@ namespace UnityEngine
                 if ((c.wait is WaitForEndOfFrame) != endOfFrame) continue;
                 if (c.wait is WaitForSeconds && Time.time + 1e-4f < c.resumeAt) continue;
                 if (c.wait is WWW www) www.WaitDone();
+                if (c.wait is IEnumerator nested && nested.MoveNext()) continue;
                 Advance(c);
             }
         }
