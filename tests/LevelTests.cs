@@ -34,6 +34,8 @@ public class LevelTests : SceneTest
         Assert.Equal("MexicoSNYDER1", Level.LevelSelected);
         Assert.NotNull(GameObject.Find("_Player/SNYDER"));
         Assert.Null(GameObject.Find("StartObject").GetComponent<StartObject>());
+        Kick(GameObject.Find("_Player/SNYDER"));
+        Assert.Empty(Errors);
     }
 
     [Fact]

@@ -98,6 +98,7 @@ public class EventTests : SceneTest
         Assert.Equal("That user name is taken.", TextOf("GenericPopUpText"));
         Fill("new" + name, name + "@mail.test", "x", "x");
         Assert.Equal("That email address is already registered.", TextOf("GenericPopUpText"));
+        Assert.Empty(UserPlayerManager.GetInstance().USERNAME);
 
         Cmd("call MiniGameTitle LogIn");
         Assert.Equal("Please fill in every field.", TextOf("GenericPopUpText"));
@@ -106,10 +107,18 @@ public class EventTests : SceneTest
         Cmd("call MiniGameTitle LogIn");
         Cmd("frames 2");
         Assert.Equal("Wrong user name or password.", TextOf("GenericPopUpText"));
+        Assert.Empty(UserPlayerManager.GetInstance().USERNAME);
         Cmd("type LogInPassword secret");
+        Cmd("network off");
+        Cmd("call MiniGameTitle LogIn");
+        Cmd("frames 2");
+        Assert.Equal("The server could not be reached. Please try again.", TextOf("GenericPopUpText"));
+        Assert.Equal(0, Engine.LoadedSceneIndex);
+        Cmd("network on");
         Cmd("call MiniGameTitle LogIn");
         Cmd("wait 1");
         Assert.Equal(3, Engine.LoadedSceneIndex);
+        Assert.Equal(name, UserPlayerManager.GetInstance().USERNAME);
     }
 
     [Fact]

@@ -208,7 +208,7 @@ public class GamePlayer : MyObject {
      */
     public override void OnTouch( Vector2 pos )
     {
-        if( mRigidbdyBall.isKinematic && mBall.gameObject.activeSelf && !lockShoot )
+        if( mRigidbdyBall != null && mRigidbdyBall.isKinematic && mBall.gameObject.activeSelf && !lockShoot )
         {
             objArrow.SetActive( true );
         }
@@ -221,7 +221,7 @@ public class GamePlayer : MyObject {
     {
         base.OnDragg(pos);
 
-        if ( !mRigidbdyBall.isKinematic || lockShoot || pos.x < transform.position.x )
+        if ( mRigidbdyBall == null || !mRigidbdyBall.isKinematic || lockShoot || pos.x < transform.position.x )
             return;
 
         //  Uso del vector3 para darle un pulla a la flecha para que mire en la dirección
@@ -252,7 +252,7 @@ public class GamePlayer : MyObject {
     public override void OnRelease( Vector2 pos )
     {
         base.OnRelease(pos);
-        if ( !mRigidbdyBall.isKinematic || lockShoot )
+        if ( mRigidbdyBall == null || !mRigidbdyBall.isKinematic || lockShoot )
             return;
         objArrow.SetActive( false );
         mArrow.AssignForceIndicator( 0f );

@@ -52,8 +52,8 @@ public class MenuInitializer : MonoBehaviour {
         ServerCall.GetInstance().CallServerAndWaitForString(Game.SERVER_TEST, form, GetEventFromServer);
     }
     /// <summary>
-    /// Runs once per request; an Error answer starts a new request at once, so a server that keeps
-    /// failing is asked again with no delay or limit.
+    /// Runs once per request; an Error answer leaves the event buttons hidden until the menu starts
+    /// again and asks once more.
     /// </summary>
     private void OnServerCall(ServerMesagge msg, string text)
     {
@@ -85,7 +85,6 @@ public class MenuInitializer : MonoBehaviour {
                 }
                 break;
             case ServerMesagge.Error:
-                AskServerForEvents();
                 break;
         }
     }

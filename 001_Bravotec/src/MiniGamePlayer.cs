@@ -81,7 +81,7 @@ public class MiniGamePlayer : MyObject {
     public override void OnTouch (Vector2 pos)
     {
 
-        if (!mRigidbdyBall.isKinematic || !mBall.gameObject.activeSelf || this.lockShoot) {
+        if (mRigidbdyBall == null || !mRigidbdyBall.isKinematic || !mBall.gameObject.activeSelf || this.lockShoot) {
             return;
         }
 
@@ -92,7 +92,7 @@ public class MiniGamePlayer : MyObject {
     {
         base.OnDragg (pos);
 
-        if (!mRigidbdyBall.isKinematic) {
+        if (mRigidbdyBall == null || !mRigidbdyBall.isKinematic) {
             return;
         }
 
@@ -133,7 +133,7 @@ public class MiniGamePlayer : MyObject {
     {
         base.OnRelease (pos);
 
-        if (!mRigidbdyBall.isKinematic) {
+        if (mRigidbdyBall == null || !mRigidbdyBall.isKinematic) {
             return;
         }
 

@@ -117,8 +117,6 @@ public class MiniGameTitleScreenUI : MonoBehaviour {
         _form.AddField(Game.TASK, Game.LOGIN);
         _form.AddField(Game.USER_NAME, cryp.DESEncrypt(LogInUserName.text, Game.BravotecProjectSC));
         _form.AddField(Game.PASSWORD, cryp.DESEncrypt(LogInPassword.text, Game.BravotecProjectSC));
-        UserPlayerManager.GetInstance().USERNAME = LogInUserName.text;
-        UserPlayerManager.GetInstance().PASSWORD = LogInPassword.text;
         
         ServerCall.GetInstance().CallServerAndWaitForString(Game.SERVER_TEST, _form, serverCall);
     }
@@ -135,6 +133,8 @@ public class MiniGameTitleScreenUI : MonoBehaviour {
 				
 				if(string.Compare(result, Game.SUCCESS)==0)
 				{
+                    UserPlayerManager.GetInstance().USERNAME = LogInUserName.text;
+                    UserPlayerManager.GetInstance().PASSWORD = LogInPassword.text;
                     GeneralGameManager.GetInstance().UNITY_SCENE = "CoreMiniGame";
                     GeneralGameManager.GetInstance().ChangeToUnityScene("RestScene");
 					LogInPassword.text = string.Empty;
@@ -148,7 +148,7 @@ public class MiniGameTitleScreenUI : MonoBehaviour {
                 break;
 
             case ServerMesagge.Error:
-                LogIn();
+                OpenGenericPopUp("CONNECTION_ERROR_ALERT");
                 break;
         }
     }
@@ -197,7 +197,7 @@ public class MiniGameTitleScreenUI : MonoBehaviour {
 			break;
 
 			case ServerMesagge.Error:
-			Register();
+			OpenGenericPopUp("CONNECTION_ERROR_ALERT");
 			break;
 		}
 	}
@@ -211,9 +211,6 @@ public class MiniGameTitleScreenUI : MonoBehaviour {
         _form.AddField(Game.USER_NAME, cryp.DESEncrypt(RegisterUserName.text, Game.BravotecProjectSC));
         _form.AddField(Game.EMAIL, cryp.DESEncrypt(RegisterEmail.text, Game.BravotecProjectSC));
         _form.AddField(Game.PASSWORD, cryp.DESEncrypt(RegisterPassword.text, Game.BravotecProjectSC));
-        UserPlayerManager.GetInstance().USERNAME = RegisterUserName.text;
-        UserPlayerManager.GetInstance().PASSWORD = RegisterPassword.text;
-        UserPlayerManager.GetInstance().EMAIL = RegisterEmail.text;
         
         ServerCall.GetInstance().CallServerAndWaitForString(Game.SERVER_TEST, _form, serverCall);
     }
@@ -230,6 +227,9 @@ public class MiniGameTitleScreenUI : MonoBehaviour {
 				
 				if(string.Compare(result, Game.SUCCESS)==0)
 				{
+					UserPlayerManager.GetInstance().USERNAME = RegisterUserName.text;
+					UserPlayerManager.GetInstance().PASSWORD = RegisterPassword.text;
+					UserPlayerManager.GetInstance().EMAIL = RegisterEmail.text;
 					GeneralGameManager.GetInstance().UNITY_SCENE = "CoreMiniGame";
                     GeneralGameManager.GetInstance().ChangeToUnityScene("RestScene");
 					RegisterEmail.text = string.Empty;
@@ -249,7 +249,7 @@ public class MiniGameTitleScreenUI : MonoBehaviour {
                 break;
 
             case ServerMesagge.Error:
-                SentInfoToRegister();
+                OpenGenericPopUp("CONNECTION_ERROR_ALERT");
                 break;
         }
 
@@ -300,7 +300,7 @@ public class MiniGameTitleScreenUI : MonoBehaviour {
                 break;
 
             case ServerMesagge.Error:
-                GetLeaderboards();
+                OpenGenericPopUp("CONNECTION_ERROR_ALERT");
                 break;
 
         }

@@ -153,7 +153,6 @@ public class MiniGameUI : MonoBehaviour {
                 break;
 
             case ServerMesagge.Error:
-                GetLeaderboards();
                 break;
 
         }
