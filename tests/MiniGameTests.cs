@@ -41,15 +41,18 @@ public class MiniGameTests : SceneTest
         Assert.Equal(first.ToString(), TextOf("Score"));
         Cmd("frames 2");
         Assert.Equal("+" + first, Find("ScoreUI").GetComponent<TextMesh>().text);
+        Cmd("wait 1");
         int second = Score(CurrentBall);
-        Assert.Equal(((first + second) * 2).ToString(), TextOf("Score"));
+        Assert.Equal((first + second * 2).ToString(), TextOf("Score"));
+        Cmd("frames 2");
+        Assert.Equal("+" + second * 2, Find("ScoreUI").GetComponent<TextMesh>().text);
 
         MiniGameBall missed = CurrentBall;
         Kick(Player);
         Cmd("collide \"" + missed.name + "\" MiniGamePlayer");
         Cmd("wait 3.2");
         int third = Score(CurrentBall);
-        Assert.Equal(((first + second) * 2 + third).ToString(), TextOf("Score"));
+        Assert.Equal((first + second * 2 + third).ToString(), TextOf("Score"));
 
         int adds = Server.Counts.TryGetValue("ADD_SCORE", out int n) ? n : 0;
         Cmd("wait 60");
@@ -61,7 +64,7 @@ public class MiniGameTests : SceneTest
         Assert.Contains(Enumerable.Range(1, 10).Where(i => Active("Ranking" + i)), i => TextOf("Ranking" + i + "/UserName") == "roundplayer");
 
         Cmd("call FacebookTest FacebookBrag");
-        Assert.Contains(Logs, l => l.Contains("Facebook stand-in: feed post 'I scored " + ((first + second) * 2 + third) + " points in the event!' - roundplayer"));
+        Assert.Contains(Logs, l => l.Contains("Facebook stand-in: feed post 'I scored " + (first + second * 2 + third) + " points in the event!' - roundplayer"));
 
         Cmd("call MiniGameUI ResetGame");
         Assert.Equal("0", TextOf("Score"));

@@ -131,13 +131,13 @@ public class MiniGameLevel : BaseManager<MiniGameLevel>
 			counterMul++;
         }
 		
-		int actualScore = score + actualGameScore;
+		int actualScore = score * counterMul;
 		MiniGameUIScore score2 = BaseManager<PoolManager>.GetInstance().InstantiatePoolObject("ScoreUI", showScoreAtPosition) as MiniGameUIScore;
         
         emptyObject.transform.position = showScoreAtPosition;
         score2.transform.parent = emptyObject.transform;
-        score2.ExecuteBehaviour(showScoreAtPosition, "+" + score);
-        actualGameScore = actualScore * counterMul;
+        score2.ExecuteBehaviour(showScoreAtPosition, "+" + actualScore);
+        actualGameScore += actualScore;
         actualUI.UpdateScore(actualGameScore.ToString());
 		hasFailed = false;
     }
