@@ -15,6 +15,8 @@ public class MenuTests : SceneTest
         Assert.Equal(3, Find("CharacterList/Content").transform.childCount);
         Assert.False(Active("Content/SNYDER"));
         Assert.True(Find("Content/DANTE").GetComponent<SelectableCharacter>().isLock);
+        Assert.True(Find("Content/DANTE").GetComponent<SelectableCharacter>().Lock.enabled);
+        Assert.False(Find("Content/GIO").GetComponent<SelectableCharacter>().Lock.enabled);
 
         Cmd("call Content/DANTE OnClick");
         Assert.False(Active("AboutCharacterScreen"));
@@ -43,6 +45,14 @@ public class MenuTests : SceneTest
 
         for (int i = 0; i < 12; i++) Cmd("call CharacterList MoveScrollRect true");
         Assert.Equal(1f, Find("CharacterScrollbar").GetComponent<Scrollbar>().value);
+
+        // SNYDER unlocked elsewhere (the account's purchases), then the list is shown again.
+        SelectableCharacter snyder = Find("Content/SNYDER").GetComponent<SelectableCharacter>();
+        Assert.Equal(new Color(0.3f, 0.3f, 0.3f), snyder.Character.color);
+        Level.dicAllObjects["SNYDER"].unlockedObject.IS_LOCKED = false;
+        Cmd("call CharacterList PopulateScrollableList");
+        Assert.Equal(Color.white, snyder.Character.color);
+        Assert.False(snyder.Lock.enabled);
     }
 
     [Fact]
@@ -124,11 +134,11 @@ public class MenuTests : SceneTest
         Cmd("call _UIManager EnableSound");
         Assert.True(sound.isSoundEnable);
         Assert.False(AudioListener.pause);
-        Assert.Equal("SoundOff", Find("SoundButton").GetComponent<Image>().sprite.name);
+        Assert.Equal("SoundOn", Find("SoundButton").GetComponent<Image>().sprite.name);
         Cmd("call _UIManager EnableSound");
         Assert.False(sound.isSoundEnable);
         Assert.True(AudioListener.pause);
-        Assert.Equal("SoundOn", Find("SoundButton").GetComponent<Image>().sprite.name);
+        Assert.Equal("SoundOff", Find("SoundButton").GetComponent<Image>().sprite.name);
     }
 
     [Fact]

@@ -1,5 +1,6 @@
 using System.IO;
 using System.Linq;
+using System.Text.Json.Nodes;
 using Bravotec.Constants;
 using UnityEngine;
 using Xunit;
@@ -66,6 +67,26 @@ public class StoreTests : SceneTest
         Assert.Equal(10, PlayerPrefs.GetInt("Normal Ball"));
         Assert.Equal(buys + 1, Server.Counts["BUY_ITEM"]);
         Assert.True(Active("Canvas/PurchaseSuccesfulPopup(Clone)"));
+    }
+
+    [Fact]
+    public void APackWithoutItsRowOrImageLeavesTheOtherPacksToBuy()
+    {
+        string shipped = Parse.ParseObject.DataFolder, data = Path.Combine(Persistent, "parse");
+        JsonObject rows = JsonNode.Parse(File.ReadAllText(Path.Combine(shipped, "Package.json"))).AsObject();
+        rows.Remove("s7rmebc5Ps");
+        Directory.CreateDirectory(data);
+        File.WriteAllText(Path.Combine(data, "Package.json"), rows.ToJsonString());
+        Parse.ParseObject.DataFolder = data;
+        try
+        {
+            Boot();
+            Assert.Equal(5, StoreManager.mDicParseDataInStore.Count);
+            Assert.Null(StoreManager.mDicParseDataInStore["Normal Pack"].sprite);
+            Engine.Run(() => Unibiller.CompletePaidPurchaseForTest("Normal Pack"));
+            Assert.Equal(10, StoreManager.GetInstance().GetStorageBallQuantity(BallType.Normal));
+        }
+        finally { Parse.ParseObject.DataFolder = shipped; }
     }
 
     void PremiumListWithBuyPopup()

@@ -125,14 +125,12 @@ public class CharacterScrollableList : MonoBehaviour
 		if (!Premium) 
 		{
 
-			// Pairs Characters[i] with AllCharactersNames[i]; the two stay aligned only if every
-			// name was found when the list was built.
 			for (int i = 0; i < Characters.Count; i++) 
 			{
-				if (LevelGameManager.GetInstance ().dicAllObjects.ContainsKey (LevelGameManager.GetInstance ().AllCharactersNames [i])) 
+				if (LevelGameManager.GetInstance ().dicAllObjects.ContainsKey (Characters [i].name)) 
 				{
 
-					UCharacter character = (UCharacter)LevelGameManager.GetInstance ().dicAllObjects [LevelGameManager.GetInstance ().AllCharactersNames [i]].unlockedObject;
+					UCharacter character = (UCharacter)LevelGameManager.GetInstance ().dicAllObjects [Characters [i].name].unlockedObject;
 					if (character.isPremium) 
 					{
 						Characters [i].SetActive (true);
@@ -153,9 +151,9 @@ public class CharacterScrollableList : MonoBehaviour
 		{
 			
 			for (int i = 0; i < Characters.Count; i++) {
-				if (LevelGameManager.GetInstance ().dicAllObjects.ContainsKey (LevelGameManager.GetInstance ().AllCharactersNames [i])) {
+				if (LevelGameManager.GetInstance ().dicAllObjects.ContainsKey (Characters [i].name)) {
 					
-					UCharacter character = (UCharacter)LevelGameManager.GetInstance ().dicAllObjects [LevelGameManager.GetInstance ().AllCharactersNames [i]].unlockedObject;
+					UCharacter character = (UCharacter)LevelGameManager.GetInstance ().dicAllObjects [Characters [i].name].unlockedObject;
 					if (character.isPremium) {
 						Characters [i].SetActive (false);
 					
@@ -198,13 +196,15 @@ public class CharacterScrollableList : MonoBehaviour
 			{
 				if(!isPremium)
 				{
-					character.Lock.enabled = false;
+					character.Lock.enabled = true;
 				}
 			}
 		}	
 			
 		if (!isLocked)
 		{
+			character.Lock.enabled = false;
+			character.Character.color = new Color(1, 1, 1);
 			for(int y = 0;y < SelectableCharacters.Length;y++)
 			{
 				if(SelectableCharacters[y].name == character.CharacterName)

@@ -45,6 +45,7 @@ public class ParseManager : MonoBehaviour {
 	private Dictionary<string,ParseInfo> dicInfo;
 	private IEnumerator GetRealData(ParseServerLoader loader,string table, string[] objectId){
 		dicInfo = new Dictionary<string, ParseInfo> ();
+		int answered = 0;
 		
 		foreach (string id in objectId) {
 			Debug.Log(id);
@@ -52,22 +53,27 @@ public class ParseManager : MonoBehaviour {
 			
 			var task = query.GetAsync (id);
 			task.ContinueWith (t => {
-				t.Wait ();
-				
-				ParseObject retrievedScoreAgain = t.Result;
-				
-				file = retrievedScoreAgain.Get<ParseFile> ("PackImage");
-				
-				ParseInfo info = new ParseInfo ();
-				info.PackContainer = retrievedScoreAgain.Get<string> ("PackContainer");
-				info.PackName = retrievedScoreAgain.Get<string> ("PackName");
-				info.description = retrievedScoreAgain.Get<string> ("PackDescription");
-				info.TextureURL = file.Url.ToString ();
-				
-				dicInfo.Add (info.PackName, info);
-				if (dicInfo.Count == objectId.Length) {
-					if (loader != null)
-						loader (dicInfo);
+				lock (dicInfo) {
+					answered++;
+					if (t.IsFaulted) {
+						Debug.LogException (t.Exception);
+					} else {
+						ParseObject retrievedScoreAgain = t.Result;
+						
+						file = retrievedScoreAgain.Get<ParseFile> ("PackImage");
+						
+						ParseInfo info = new ParseInfo ();
+						info.PackContainer = retrievedScoreAgain.Get<string> ("PackContainer");
+						info.PackName = retrievedScoreAgain.Get<string> ("PackName");
+						info.description = retrievedScoreAgain.Get<string> ("PackDescription");
+						info.TextureURL = file.Url.ToString ();
+						
+						dicInfo.Add (info.PackName, info);
+					}
+					if (answered == objectId.Length) {
+						if (loader != null)
+							loader (dicInfo);
+					}
 				}
 			});
 			yield return new WaitForSeconds (.25f);

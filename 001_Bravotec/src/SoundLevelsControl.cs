@@ -9,7 +9,7 @@ public class SoundLevelsControl : MonoBehaviour {
 	
 	// Use this for initialization
 	void Start () {
-		isStart = true;
+		isStart = MusicSlider.value != PlayerPrefs.GetFloat("MusicLevel", 1);
 		SoundManager.GetInstance().MusicVolume = PlayerPrefs.GetFloat("MusicLevel", 1);
 		MusicSlider.value = PlayerPrefs.GetFloat("MusicLevel", 1);
 		

@@ -39,6 +39,11 @@ public class SoundManager : MonoBehaviour
 
     public void Play(string Name, bool isLoop = false, bool isOneShot = false)
 	{
+        if (isLoop && SoundsDictionary.ContainsKey(Name) && SoundsDictionary[Name].isPlaying)
+        {
+            SoundsDictionary[Name].volume = MusicVolume;
+            return;
+        }
         if (!isSoundEnable) return;
 		if(SoundsDictionary.ContainsKey(Name))
 		{

@@ -347,6 +347,7 @@ public class StoreManager : MyObject {
     /// <param name="info">Dictionary from the parse server</param>
     public override void LoadFromParseComplete(Dictionary<string, ParseInfo> info)
     {
+        expectedData = info.Count;
         foreach (string key in info.Keys)
         {
             ParseInfo temporary = new ParseInfo();
@@ -386,11 +387,12 @@ public class StoreManager : MyObject {
         WWW image = new WWW(urlTexture);
         yield return image;
 
+        mDicParseDataInStore[keyName].PacksInformation = SplitInformation(mDicParseDataInStore[keyName].PackContainer);
         if (image.error == null)
         {
-            Sprite sprite = Sprite.Create(image.texture, new Rect(0, 0, image.texture.width, image.texture.height), new Vector2(image.texture.width / 2f, image.texture.height / 2f));
+            Texture2D texture = image.texture;
+            Sprite sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f));
             mDicParseDataInStore[keyName].sprite = sprite;
-            mDicParseDataInStore[keyName].PacksInformation = SplitInformation(mDicParseDataInStore[keyName].PackContainer);
 
             RecivedImages ++;
         }

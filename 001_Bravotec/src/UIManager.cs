@@ -297,12 +297,12 @@ public class UIManager : MonoBehaviour {
     /// </summary>
     public void EnableSound()
     {
+        SoundManager.GetInstance().ActiveSounManager(!SoundManager.GetInstance().isSoundEnable);
+
         if (SoundManager.GetInstance().isSoundEnable)
             SoundImage.sprite = SoundEnabled;
         else
             SoundImage.sprite = SoundDisabled;
-
-        SoundManager.GetInstance().ActiveSounManager(!SoundManager.GetInstance().isSoundEnable);
     }
 
     #endregion
