@@ -89,11 +89,11 @@ public class GameDataTests : GameTest
         Assert.Equal(string.Empty, TXTLoader.LoadTxtGame("Missing"));
         Assert.True(TXTLoader.Exists("Notes"));
         Assert.False(TXTLoader.Exists("Missing"));
-        Assert.StartsWith("1,2,3", TXTLoader.LoadRelativeTxt("Map1", null));
-        Assert.Null(TXTLoader.LoadRelativeTxt("Map2", null));
+        Assert.StartsWith("1,2,3", TXTLoader.LoadRelativeTxt("Map1", "MapLevels"));
+        Assert.Null(TXTLoader.LoadRelativeTxt("Map2", "MapLevels"));
         Assert.True(TXTLoader.ExistsLevelMap("Map1"));
         Assert.False(TXTLoader.ExistsLevelMap("Notes"));
-        Assert.Equal("first line", TXTLoader.LoadTxtEdtior("Notes"));
+        Assert.Equal("first line" + System.Environment.NewLine, TXTLoader.LoadTxtEdtior("Notes"));
         Assert.Equal(string.Empty, TXTLoader.LoadTxtEdtior("Missing"));
     }
 }

@@ -43,6 +43,9 @@ public class MovementTests : GameTest
         away.mSteerBehavior.AddForce(new Vector2(-90, 0));
         Engine.Step();
         Assert.Equal(new Vector2(-2, 0), away.ENTITY_VELOCITY);
+        away.mSteerBehavior.AddForce(new Vector2(0, 90));
+        Engine.Step();
+        Assert.Equal(2f, away.ENTITY_VELOCITY.magnitude, 3);
 
         // The target 10 ahead moves up at 2: look-ahead 10 / (2 + 2), so the chaser seeks 5 above it.
         MovingEntity2D chaser = Entity(10f, 2f);
@@ -74,9 +77,8 @@ public class MovementTests : GameTest
     {
         Make<MMsTART>("Loader");
         Engine.Frames(3);
-        Assert.Contains(Logs, l => l.StartsWith("Warning") && l.Contains("OnCollisionEnter"));
+        Assert.Contains("Error: Scene 'Mexico' couldn't be loaded because it has not been added to the build settings", Logs);
         Assert.Equal(3, Logs.Count(l => l == "Log: 0"));
-        Assert.DoesNotContain(Errors, l => true);
     }
 }
 

@@ -27,6 +27,12 @@ public class PoolTests : SceneTest
         Assert.True(again.gameObject.activeSelf);
         Assert.Null(again.transform.parent);
 
+        MiniGameUIScore loose = (Object.Instantiate(Resources.Load("ScoreUI")) as GameObject).GetComponent<MiniGameUIScore>();
+        Engine.Step();
+        Engine.Run(() => loose.DestroyMyObject());
+        Engine.Step();
+        Assert.True(loose == null);
+
         pool.CleanAll();
         Engine.Run(() => second.GetComponent<MiniGameUIScore>().ExecuteBehaviour(Vector2.zero, "+5"));
         Assert.Equal("+5", second.GetComponent<TextMesh>().text);

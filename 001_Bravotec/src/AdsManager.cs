@@ -65,10 +65,14 @@ public class AdsManager : MonoBehaviour
     void OnEnable()
     {
 		Debug.Log("Remi: AdsManager OnEnable");
-        // Subscribed in OnEnable with no matching unsubscribe shown, so each enable adds another
-        // handler.
+        // Subscribed in OnEnable and unsubscribed in OnDisable, so each enable holds one handler.
         Chartboost.didCloseInterstitial += ChartboostInterstitialClosed;
 
+    }
+
+    void OnDisable()
+    {
+        Chartboost.didCloseInterstitial -= ChartboostInterstitialClosed;
     }
 
     void ChartboostInterstitialClosed(CBLocation location)

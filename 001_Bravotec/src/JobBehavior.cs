@@ -13,7 +13,7 @@ public class JobBehavior : BaseThread {
 	
 	public void LoadLevel(string level)
 	{
-		mono.Invoke("OnCollisionEnter",0f);
+		async = Application.LoadLevelAsync(level);
 	}
 
 	public void Mine()

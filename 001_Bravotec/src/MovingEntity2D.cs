@@ -154,22 +154,19 @@ public class MovingEntity2D : MyObject
 
     private void Truncate(ref Vector2 vec, float max)
     {
+        if (vec.magnitude > max)
+        {
+            vec = vec.normalized * max;
+        }
+
         if (vec.x > max)
         {
             vec.x = max;
-        }
-        else if (vec.x < -max)
-        {
-            vec.x = -max;
         }
 
         if (vec.y > max)
         {
             vec.y = max;
-        }
-        else if (vec.y < -max)
-        {
-            vec.y = -max;
         }
     }
 

@@ -70,8 +70,12 @@ public abstract class MyObject : MonoBehaviour
     /// </summary>
     protected virtual void Delete()
     {
-        // Always routed through the pool by the GameObject name; a name with no pool entry makes
-        // the call do nothing, so the object is not destroyed.
+        // A pool object goes back to the pool by the GameObject name; any other is destroyed.
+        if (!isPoolObject)
+        {
+            Destroy(this.gameObject);
+            return;
+        }
         GameObject obj = this.gameObject;
         PoolManager.GetInstance().DestroyPoolObject(ref obj, this.gameObject.name);
     }

@@ -200,10 +200,12 @@ public class PoolManager : BaseManager<PoolManager>
     }
 
     /// <summary>
-    /// The dictionary is set to null, so pool calls after this fail until Begin runs again.
+    /// The dictionary is set to null, so pool calls after this fail until Begin runs again; the
+    /// released objects are destroyed with their parent.
     /// </summary>
     public void CleanAll()
     {
+        Destroy(trsParent.gameObject);
         dicPoolIdQueue.Clear();
         dicPoolIdQueue = null;
 

@@ -84,7 +84,7 @@ public class SteeringBehaviors2D
 			switch(deceleration)
 			{
 				case EnumDeceleration.slow:
-				speed = (dist/1) * AggrigationDuration;
+				speed = (dist/3) * AggrigationDuration;
 				break;
 				
 				case EnumDeceleration.normal:
@@ -92,7 +92,7 @@ public class SteeringBehaviors2D
 				break;
 				
 				case EnumDeceleration.fast:
-				speed = (dist/3) * AggrigationDuration;
+				speed = (dist/1) * AggrigationDuration;
 				break;
 			}
 

@@ -26,7 +26,7 @@ public class TXTLoader
 
     /// <summary>
     ///  Operative system: ALL
-    ///  Load the first line of the txt that saveTxt stored in Resources under the dataPath
+    ///  Load the txt that saveTxt stored in Resources under the dataPath, the whole text as a monolith
     ///  Return an empty string when the file does not exist
     /// </summary>
     
@@ -51,7 +51,7 @@ public class TXTLoader
 
         using (StreamReader reader = new StreamReader(resSaving))
         {
-            txt = reader.ReadLine();
+            txt = reader.ReadToEnd();
         }
         if (txt == null)
         {
@@ -77,7 +77,7 @@ public class TXTLoader
     public static string LoadRelativeTxt(string fileName, string subPath)
     {
         TextAsset reader = new TextAsset();
-        UnityEngine.Object[] objects = Resources.LoadAll("MapLevels");
+        UnityEngine.Object[] objects = Resources.LoadAll(subPath);
 
         if (objects == null)
         {

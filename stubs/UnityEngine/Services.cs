@@ -69,6 +69,7 @@ namespace UnityEngine
 
         /// <summary>Loads the scene at the end of this frame.</summary>
         public static void LoadLevel(string name) { Engine.RequestScene(name); }
+        public static AsyncOperation LoadLevelAsync(string name) { Engine.RequestScene(name); return new AsyncOperation(); }
     }
 
     public static class PlayerPrefs

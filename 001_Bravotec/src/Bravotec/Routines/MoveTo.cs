@@ -8,12 +8,16 @@ namespace Bravotec.Routines
 	public class MoveTo : InternRoutines 
 	{
 		bool isInRange;
+		Transform trs;
+		Vector2 endPoint;
 
 		/// <summary>
-		/// Both arguments go unused; the constructor starts the routine right away.
+		/// Puts trs at endPoint; the constructor starts the routine right away.
 		/// </summary>
 		public MoveTo(Transform trs,Vector2 endPoint)
 		{
+			this.trs = trs;
+			this.endPoint = endPoint;
 			Start();
 
 		}
@@ -27,6 +31,8 @@ namespace Bravotec.Routines
 		{
 			while(!isInRange)
 			{
+				trs.position = new Vector3(endPoint.x, endPoint.y, trs.position.z);
+				isInRange = (Vector2)trs.position == endPoint;
 			}
 		}
 	}

@@ -14,10 +14,10 @@ namespace Bravotec.Serialization
 
             System.Runtime.Serialization.Formatters.Binary.BinaryFormatter bf = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
 
-            System.IO.FileStream file = System.IO.File.Create(path + fileName + Constants.Game.binaryFileType);
-
-            bf.Serialize(file, data);
-            file.Close();
+            using (System.IO.FileStream file = System.IO.File.Create(path + fileName + Constants.Game.binaryFileType))
+            {
+                bf.Serialize(file, data);
+            }
         }
 
         /// <summary>
@@ -35,6 +35,10 @@ namespace Bravotec.Serialization
             System.Runtime.Serialization.Formatters.Binary.BinaryFormatter bf = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
 
             TextAsset binAsset = Resources.Load(path + fileName) as TextAsset;
+            if (binAsset == null)
+            {
+                return false;
+            }
 
             System.IO.MemoryStream mStream = new System.IO.MemoryStream(binAsset.bytes);
 

@@ -85,7 +85,7 @@ namespace Bravotec.Server
 				}
 				
 			}				
-			else 			
+			else if(serverCallComplete != null)
 			{ 				
 				serverCallComplete(ServerMesagge.Error); 			
 			} 				
@@ -112,7 +112,7 @@ namespace Bravotec.Server
 				}
 				
 			}				
-			else 			
+			else if(serverCallComplete != null)
 			{ 				
 				serverCallComplete(ServerMesagge.Error); 			
 			} 				
@@ -145,7 +145,7 @@ namespace Bravotec.Server
 				if(serverWithMessage != null)
 					serverWithMessage(ServerMesagge.Complete, www.text);
 			}				
-			else 			
+			else if(serverWithMessage != null)
 				serverWithMessage(ServerMesagge.Error, www.error); 				
 			yield return null;
 		}
@@ -177,7 +177,7 @@ namespace Bravotec.Server
 				if(serverWithMessage != null)
 					serverWithMessage(ServerMesagge.Complete, www);
 			}				
-			else 			
+			else if(serverWithMessage != null)
 				serverWithMessage(ServerMesagge.Error, null); 				
 			yield return null;
 		}
