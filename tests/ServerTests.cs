@@ -50,7 +50,11 @@ public class EventTests : SceneTest
     [Fact]
     public void TheTitleMenuShowsTheServersEvent()
     {
+        Engine.InternetReachable = false;
         Boot(5);
+        Assert.False(Active("EventButtons"));
+        Engine.InternetReachable = true;
+        Cmd("wait 1");
         Assert.True(Active("EventButtons"));
         MiniGameEvent ev = UserPlayerManager.GetInstance().Mini_Game_Event;
         Assert.Equal("Street Cup", ev.Title);

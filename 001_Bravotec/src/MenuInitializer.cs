@@ -52,8 +52,8 @@ public class MenuInitializer : MonoBehaviour {
         ServerCall.GetInstance().CallServerAndWaitForString(Game.SERVER_TEST, form, GetEventFromServer);
     }
     /// <summary>
-    /// Runs once per request; an Error answer leaves the event buttons hidden until the menu starts
-    /// again and asks once more.
+    /// Runs once per request; an Error answer asks again a second later, so a server that keeps
+    /// failing is asked once a second while the menu is open.
     /// </summary>
     private void OnServerCall(ServerMesagge msg, string text)
     {
@@ -85,6 +85,7 @@ public class MenuInitializer : MonoBehaviour {
                 }
                 break;
             case ServerMesagge.Error:
+                Invoke("AskServerForEvents", 1f);
                 break;
         }
     }

@@ -153,6 +153,7 @@ public class MiniGameUI : MonoBehaviour {
                 break;
 
             case ServerMesagge.Error:
+                Invoke("GetLeaderboards", 1f);
                 break;
 
         }
