@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections;
+using Bravotec.Constants;
 
 /// <summary>
 /// Only the collider is required; Rigidbody2D and Animator must also be present, since Start
@@ -100,16 +101,16 @@ public class Ball : MyObject
     public override void OnCollisionStart(Collision2D collision)
     {
         base.OnCollisionStart(collision);
-        // Layer 11 only plays a sound and does not affect destruction.
-        if (collision.gameObject.layer == 11)
+        // The floor layer only plays a sound and does not affect destruction.
+        if (collision.gameObject.layer == Game.LAYER_FLOOR)
         {
             SoundManager.GetInstance().Play(soundHitFloor, false, true);
         }
         // The first contact applies the stored launch force and starts the lifetime timer; only
-        // later hits on layer 9 destroy the ball.
+        // later hits on the player layer destroy the ball.
         if (bFirstCollision)
         {
-            if (collision.gameObject.layer == 9)
+            if (collision.gameObject.layer == Game.LAYER_PLAYER)
             {
                 mAnimator.SetTrigger("Destroy");
                 bIsIDestroyAnim = true;
@@ -143,7 +144,7 @@ public class Ball : MyObject
     /// <param name="collider">Collider2D collision.</param>
     public override void OnTriggerStart(Collider2D collider)
     {
-        if (collider.gameObject.layer == 12)
+        if (collider.gameObject.layer == Game.LAYER_BOUNDARY)
         {
             mAnimator.SetTrigger("Destroy");
             bIsIDestroyAnim = true;

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections;
+using Bravotec.Constants;
 
 [System.Serializable]
 public class ResistenceMaterial
@@ -58,7 +59,7 @@ public class MaterialObject : MyObject
         base.OnCollisionStart(collision);
         // Se obtiene el layer del collider, y se obtiene el nombre de este para
         // determinar si es la bola.
-        if (collision.gameObject.layer == 8)
+        if (collision.gameObject.layer == Game.LAYER_BALL)
         {
             LevelGameManager.GetInstance().LEVEL_SCORE_DAMAGE += -scorePointsDamage;
             if (!destroyed)

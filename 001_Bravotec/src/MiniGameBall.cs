@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections;
+using Bravotec.Constants;
 
 [RequireComponent(typeof(CircleCollider2D))]
 public class MiniGameBall : MyObject {
@@ -49,7 +50,7 @@ public class MiniGameBall : MyObject {
     public override void OnTriggerStart(Collider2D collider)
     {
         //  if the collider trigger is the death zone kill me
-        if (collider.gameObject.layer == 12)
+        if (collider.gameObject.layer == Game.LAYER_BOUNDARY)
         {
             mAnimator.SetTrigger("Destroy");
             bIsIDestroyAnim = true;
@@ -60,11 +61,11 @@ public class MiniGameBall : MyObject {
     public override void OnCollisionStart(Collision2D collision)
     {
         base.OnCollisionStart(collision);
-        if (collision.gameObject.layer == 11)
+        if (collision.gameObject.layer == Game.LAYER_FLOOR)
             SoundManager.GetInstance().Play(soundHitFloor, false, true);
         if (bFirstCollision)
         {
-            if (collision.gameObject.layer == 9)
+            if (collision.gameObject.layer == Game.LAYER_PLAYER)
             {
                 mAnimator.SetTrigger("Destroy");
                 bIsIDestroyAnim = true;

@@ -1,4 +1,5 @@
 using UnityEngine;
+using Bravotec.Constants;
 
 public class MiniGameTire : MyObject {
 
@@ -24,7 +25,7 @@ public class MiniGameTire : MyObject {
 
     public override void OnTriggerStart (Collider2D collider)
     {
-        if (collider.gameObject.layer == 8) {
+        if (collider.gameObject.layer == Game.LAYER_BALL) {
             ball = collider.gameObject.GetComponent<MiniGameBall>();
 
             if(ball == null){

@@ -1,4 +1,5 @@
 using UnityEngine;
+using Bravotec.Constants;
 
 public class TireWinCollider : MyObject
 {
@@ -23,12 +24,12 @@ public class TireWinCollider : MyObject
     #region COLLIDER
     public override void OnTriggerStart(Collider2D collider)
     {
-        if (collider.gameObject.layer == 12)
+        if (collider.gameObject.layer == Game.LAYER_BOUNDARY)
         {
             LevelGameManager.GetInstance().ReloadLevel();
         }
 
-        if (collider.gameObject.layer == 8)//Ball Layer Mask
+        if (collider.gameObject.layer == Game.LAYER_BALL)//Ball Layer Mask
         {
 
             ball = collider.gameObject.GetComponent<Ball>();
