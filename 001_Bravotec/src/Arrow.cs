@@ -23,7 +23,7 @@ public class Arrow : MonoBehaviour {
         }
         // The material is cached once so that AssignForceIndicator does not look it up on every
         // call.
-        matArrowTransparency = (Material)_objArrowFill.GetComponent<SpriteRenderer>().material;
+        matArrowTransparency = _objArrowFill.GetComponent<SpriteRenderer>().material;
     }
 
 
@@ -36,7 +36,7 @@ public class Arrow : MonoBehaviour {
         // Fetched here as well in case this runs before Start.
         if(matArrowTransparency == null)
         {
-            matArrowTransparency = (Material)_objArrowFill.GetComponent<SpriteRenderer>().material;
+            matArrowTransparency = _objArrowFill.GetComponent<SpriteRenderer>().material;
         }
         // Reading .material gives this renderer its own instance, so setting _Offset changes only
         // this arrow.

@@ -2,12 +2,6 @@ using UnityEngine;
 
 public abstract class MyBaseMananger : MonoBehaviour, IBegin, IStart
 {
-    
-    
-    protected MyBaseMananger() { }
-    
-    
-    
     public virtual void Begin() { }
 
     public virtual void Start() { }
@@ -18,13 +12,11 @@ public abstract class MyBaseMananger : MonoBehaviour, IBegin, IStart
 /// </summary>
 public class BaseManager<T> : MyBaseMananger where T : MyBaseMananger {
 
-    static BaseManager() { }
-
     private static T mInstance;
 
     public static T GetInstance()
     {
-        if (BaseManager<T>.mInstance == null)
+        if (mInstance == null)
         {
             GameObject GM = GameObject.Find("_MasterGame");
             if (GM == null)
@@ -33,13 +25,13 @@ public class BaseManager<T> : MyBaseMananger where T : MyBaseMananger {
                 DontDestroyOnLoad(GM);
             }
 			// Always adds a new component, even if T already exists on "_MasterGame".
-			BaseManager<T>.mInstance = GM.AddComponent<T>();
+			mInstance = GM.AddComponent<T>();
            	
 			// Begin runs only on first access.
 			mInstance.Begin();
             
         }
 
-        return BaseManager<T>.mInstance;
+        return mInstance;
     }
 }

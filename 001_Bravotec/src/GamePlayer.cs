@@ -61,7 +61,7 @@ public class GamePlayer : MyObject {
         //  Si se produce un cambio en la pantalla el valor tambien cambia.
         Vector2 vec2Pos = Camera.main.pixelRect.center;			
 		vec2Pos.y *= 2;
-		Vector3 vec3 = Camera.main.ScreenToWorldPoint( (Vector3)vec2Pos );
+		Vector3 vec3 = Camera.main.ScreenToWorldPoint( vec2Pos );
 		vec3.z *= 0f;
         fMaxDistance = Vector2.Distance( vec3, _ballPoint.position );
         

@@ -6,8 +6,6 @@ using UnityEngine;
 /// </summary>
 public abstract class GameState<T> : State<T>
 {
-    protected GameState() { }
-
     public virtual bool ReloadLevel() { return false; }
     public virtual bool LoadScene(string scene, string level) { return false; }
     public virtual bool BuildScene() { return false; }

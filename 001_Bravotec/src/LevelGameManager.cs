@@ -316,7 +316,7 @@ public static LevelGameManager GetInstance(){
             LevelObjects = new List<GameObject>();
 			foreach (ObjectSaver objectSaver in currentLevel.ObjectsSaver) {							// este fragmento es para cargar los objetos de la escena y que esten en las posiciones deacuerdo con las que se salvaron
 				GameObject preObject = Instantiate(Resources.Load(objectSaver.name)) as GameObject;
-				preObject.transform.position = (Vector2)new Vector2(objectSaver.posX,objectSaver.posY);
+				preObject.transform.position = new Vector2(objectSaver.posX,objectSaver.posY);
 				preObject.layer = objectSaver.layer;
 				preObject.transform.localRotation = new Quaternion(objectSaver.rotX,objectSaver.rotY,objectSaver.rotZ,objectSaver.rotW);
 				preObject.name = preObject.name.Remove(preObject.name.IndexOf('('));

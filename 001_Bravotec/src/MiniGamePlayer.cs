@@ -51,9 +51,9 @@ public class MiniGamePlayer : MyObject {
         Vector2 _screenCenter = Camera.main.pixelRect.center;
         _screenCenter.y *= 2.0f;
 
-        Vector3 _center = Camera.main.ScreenToWorldPoint ((Vector3)_screenCenter);
+        Vector3 _center = Camera.main.ScreenToWorldPoint (_screenCenter);
         _center.z *= 0.0f;
-        fMaxDistance = Vector2.Distance ((Vector2)_center, (Vector2)_ballPoint.position);
+        fMaxDistance = Vector2.Distance (_center, _ballPoint.position);
 
         mArrow = objArrow.GetComponent<Arrow> ();
         objArrow.SetActive (false);

@@ -154,7 +154,7 @@ public class PoolManager : BaseManager<PoolManager>
                     ToReturn.transform.position = position;
                     //Increment their index so we know they are being used
                     i_list.index++;
-                    MyObject toBegin = ((MyObject)ToReturn.GetComponent<MyObject>());
+                    MyObject toBegin = ToReturn.GetComponent<MyObject>();
                     if (toBegin != null)
                     {
                         toBegin.Begin();

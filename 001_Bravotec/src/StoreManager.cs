@@ -506,7 +506,7 @@ public class StoreManager : MyObject {
     {
         Encryption mEncryption = new Encryption();
         string encrypted = mEncryption.DESEncrypt(ItemName, Game.BravotecProjectSC);
-        serverCall += new ServerCall.ServerCallWithReturn(OnServerCall);
+        serverCall += OnServerCall;
         WWWForm data = new WWWForm();
         data.AddField("USER_ID", UserPlayerManager.mIDIdentifier);
         data.AddField("ITEM_NAME", encrypted);
@@ -523,7 +523,7 @@ public class StoreManager : MyObject {
 
     private void OnServerCall(ServerMesagge msg, string text)
     {
-        serverCall -= new ServerCall.ServerCallWithReturn(OnServerCall);
+        serverCall -= OnServerCall;
 
         switch(msg)
         {

@@ -85,7 +85,7 @@ public class TXTLoader
         }
         foreach (UnityEngine.Object currentObject in objects)
         {
-            if (currentObject.name.ToString() == fileName)
+            if (currentObject.name == fileName)
             {
                 reader = currentObject as TextAsset;
 
@@ -160,7 +160,7 @@ public class TXTLoader
         }
         foreach (UnityEngine.Object currentObject in objects)
         {
-            if (currentObject.name.ToString() == toFind)
+            if (currentObject.name == toFind)
             {
 
                 return true;

@@ -178,7 +178,7 @@ public class UserPlayerManager : MonoBehaviour {
 				deviceOS 				= encryption.DESEncrypt(deviceOS, projectPassword);
 				
 				string deviceRam 		= Convert.ToString(SystemInfo.systemMemorySize);
-				deviceRam 				= encryption.DESEncrypt(deviceRam, projectPassword);;
+				deviceRam 				= encryption.DESEncrypt(deviceRam, projectPassword);
 				
 				string deviceVideoRam 	= Convert.ToString(SystemInfo.graphicsMemorySize);
 				deviceVideoRam 			= encryption.DESEncrypt(deviceVideoRam, projectPassword);
@@ -257,7 +257,7 @@ public class UserPlayerManager : MonoBehaviour {
 	{
 			LevelGameManager.GetInstance().dicAllObjects[CharacterName].unlockedObject.IS_LOCKED = false;
 			LevelGameManager.GetInstance().dicAllObjects[CharacterName].unlockedObject.enumObjectState = UnlockState.Unlocked;
-			((UCharacter)(LevelGameManager.GetInstance().dicAllObjects[CharacterName]).unlockedObject).Save(CharacterName, true);
+			((UCharacter)LevelGameManager.GetInstance().dicAllObjects[CharacterName].unlockedObject).Save(CharacterName, true);
 	}
 	
 	public void GetLocation() {
