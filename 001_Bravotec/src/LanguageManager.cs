@@ -70,10 +70,9 @@ public class LanguageManager : MonoBehaviour {
 			CurrentLanguage = SystemLanguage.English;
 			break;
 		}
-		Dictionary<string,object> tmp = new Dictionary<string, object>();
 		// The JSON root must be an object; otherwise the cast yields null and the loop throws.
-		tmp = Json.Deserialize(txt) as Dictionary<string,object>;
-		foreach(KeyValuePair<string,object> kv  in tmp)
+		Dictionary<string,object> entries = Json.Deserialize(txt) as Dictionary<string,object>;
+		foreach(KeyValuePair<string,object> kv  in entries)
 		{
 			// Values are stored as strings; Add throws if a key repeats.
 			LanguageDic.Add(kv.Key,Convert.ToString(kv.Value));

@@ -78,8 +78,7 @@ public static LevelGameManager GetInstance(){
 		dicAllObjects = new Dictionary<string, GUTUObject>();											// diccionario orden para cargar los binarios
 
         //  Load Characters
-		string arrC= string.Empty;																		// extrae del JSON
-		arrC = TXTLoader.LoadTxtGame("Character_json");
+		string arrC = TXTLoader.LoadTxtGame("Character_json");												// extrae del JSON
 		if(arrC == string.Empty) Debug.LogError("Something wrong reading Character: Rowan");
 		char[] delimC = new char[]{',','\r','\n'};
 		string [] charactersC = AllCharactersNames = arrC.Split(delimC);

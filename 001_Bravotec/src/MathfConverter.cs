@@ -7,21 +7,18 @@ public static class MathfConverter  {
     /// </summary>
     public static Vector2 convertTo(this Vector3 v, Vector3 v3)
     {
-        Vector2 ret = new Vector2( v3.x, v3.y );
-        return ret;
+        return new Vector2( v3.x, v3.y );
     }
     public static Vector2 convertTo(this Vector3 v3)
     {
-        Vector2 ret = new Vector2(v3.x, v3.y);
-        return ret;
+        return new Vector2(v3.x, v3.y);
     }
     /// <summary>
     /// z is always 0, so the result sits on the 2D plane regardless of the source depth.
     /// </summary>
     public static Vector3 convertTo(this Vector2 v2)
     {
-        Vector3 ret = new Vector3(v2.x, v2.y, 0);
-        return ret;
+        return new Vector3(v2.x, v2.y, 0);
     }
     public static Vector2 sum(this Vector2 v2, Vector3 v3)
     {

@@ -69,19 +69,17 @@ public class MenuInitializer : MonoBehaviour {
 
                 Debug.Log(txtTest);
 
-                Dictionary<string, object> str = new Dictionary<string, object>();
-
                 // The cast fails if the JSON root is not an object; a null result (unparseable
                 // text) leaves the event buttons hidden.
-                str = (Dictionary<string, object>)MiniJSON.Json.Deserialize(txtTest);
+                Dictionary<string, object> eventInfo = (Dictionary<string, object>)MiniJSON.Json.Deserialize(txtTest);
 
-                if (str != null)
+                if (eventInfo != null)
                 {
                     EventButtons.SetActive(true);
                     
                     // Storing the event here makes later Start calls skip the server request and
                     // show the buttons directly.
-                    UserPlayerManager.GetInstance().SetMiniGameEventInfo(str);
+                    UserPlayerManager.GetInstance().SetMiniGameEventInfo(eventInfo);
                 }
                 break;
             case ServerMesagge.Error:

@@ -60,10 +60,8 @@ public class MovingEntity2D : MyObject
             float fAngle = transform.eulerAngles.z * Mathf.Deg2Rad;
             float fSin = Mathf.Sin(fAngle);
             float fCos = Mathf.Cos(fAngle);
-            Vector3 tempVec = new Vector3(Vector3.right.x * fCos - Vector3.right.y * fSin,
-                                           Vector3.right.x * fSin + Vector3.right.y * fCos, 0);
-            
-            return  tempVec;
+            return new Vector3(Vector3.right.x * fCos - Vector3.right.y * fSin,
+                               Vector3.right.x * fSin + Vector3.right.y * fCos, 0);
         }
     }
 

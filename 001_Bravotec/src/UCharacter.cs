@@ -29,12 +29,11 @@ public class UCharacter : UnlockableObject, IUnlockableType, ISystemSaverLoader
 	/// </summary>
 	public void Save(string dataName, bool isInGame = false)
     {
-        UCharacter property = this;
         if (isInGame)
         {
-            Bravotec.Serialization.SerializeWithBinary<UCharacter>.Save(Bravotec.Constants.Game.PersistentBinaryFileCharacterPath, dataName, property);
+            Bravotec.Serialization.SerializeWithBinary<UCharacter>.Save(Bravotec.Constants.Game.PersistentBinaryFileCharacterPath, dataName, this);
         }
-        else { Bravotec.Serialization.SerializeWithBinary<UCharacter>.Save(Bravotec.Constants.Game.ResourcesToSaveBinaryFileCharacterPath, dataName, property); }
+        else { Bravotec.Serialization.SerializeWithBinary<UCharacter>.Save(Bravotec.Constants.Game.ResourcesToSaveBinaryFileCharacterPath, dataName, this); }
     }
 	
 	/// <summary>

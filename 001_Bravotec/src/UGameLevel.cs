@@ -38,12 +38,11 @@ public class UGameLevel : UnlockableObject, IUnlockableType, ISystemSaverLoader 
 	/// </summary>
 	public void Save(string dataName, bool isInGame = false)
     {
-        UGameLevel property = this;
         if (isInGame)
         {
-            Bravotec.Serialization.SerializeWithBinary<UGameLevel>.Save(Bravotec.Constants.Game.PersistentBinaryFileLevelPath, dataName, property);
+            Bravotec.Serialization.SerializeWithBinary<UGameLevel>.Save(Bravotec.Constants.Game.PersistentBinaryFileLevelPath, dataName, this);
         }
-        else { Bravotec.Serialization.SerializeWithBinary<UGameLevel>.Save(Bravotec.Constants.Game.ResourcesToSaveBinaryFileLevelPath, dataName, property); }
+        else { Bravotec.Serialization.SerializeWithBinary<UGameLevel>.Save(Bravotec.Constants.Game.ResourcesToSaveBinaryFileLevelPath, dataName, this); }
     }
 	
 	/// <summary>

@@ -37,13 +37,11 @@ public class UGameScene : UnlockableObject, IUnlockableType, ISystemSaverLoader 
     /// </summary>
     public void Save(string dataName, bool isInGame = false)
     {
-        UGameScene property = this;
-
         if (isInGame)
         {
-            Bravotec.Serialization.SerializeWithBinary<UGameScene>.Save(Bravotec.Constants.Game.PersistentBinaryFileScenePath, dataName, property);
+            Bravotec.Serialization.SerializeWithBinary<UGameScene>.Save(Bravotec.Constants.Game.PersistentBinaryFileScenePath, dataName, this);
         }
-        else { Bravotec.Serialization.SerializeWithBinary<UGameScene>.Save(Bravotec.Constants.Game.ResourcesToSaveBinaryFileScenePath, dataName, property); }
+        else { Bravotec.Serialization.SerializeWithBinary<UGameScene>.Save(Bravotec.Constants.Game.ResourcesToSaveBinaryFileScenePath, dataName, this); }
     }
 
     /// <summary>

@@ -95,8 +95,7 @@ namespace Bravotec.Security
 		public static bool HasKey(string key)
 		{		
 			string mKey = Encryption.Encryption.GenerateMD5(key);
-			bool exists = PlayerPrefs.HasKey(mKey);
-			return exists;
+			return PlayerPrefs.HasKey(mKey);
 		}
 	}
 }
