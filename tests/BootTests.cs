@@ -18,7 +18,7 @@ public class BootTests : SceneTest
         foreach (System.Type t in new[] { typeof(GeneralGameManager), typeof(AdsManager), typeof(StoreManager), typeof(LanguageManager),
             typeof(LevelGameManager), typeof(UserPlayerManager), typeof(InputManager), typeof(FacebookManager), typeof(Bravotec.Server.ServerCall) })
             Assert.True(master.GetComponent(t) != null, t.Name);
-        Assert.True(InputManager.GetInstace().RaycastSingleObject);
+        Assert.True(InputManager.GetInstance().RaycastSingleObject);
         Assert.IsType<IdleGame>(gm.GetGeneralManagerState());
         Assert.Equal(opens + 1, Server.Counts["APP_OPEN"]);
         Assert.Contains("Log: app Open", Logs);
@@ -93,8 +93,8 @@ public class GameDataTests : GameTest
         Assert.Null(TXTLoader.LoadRelativeTxt("Map2", "MapLevels"));
         Assert.True(TXTLoader.ExistsLevelMap("Map1"));
         Assert.False(TXTLoader.ExistsLevelMap("Notes"));
-        Assert.Equal("first line" + System.Environment.NewLine, TXTLoader.LoadTxtEdtior("Notes"));
-        Assert.Equal(string.Empty, TXTLoader.LoadTxtEdtior("Missing"));
+        Assert.Equal("first line" + System.Environment.NewLine, TXTLoader.LoadTxtEditor("Notes"));
+        Assert.Equal(string.Empty, TXTLoader.LoadTxtEditor("Missing"));
     }
 }
 
@@ -182,7 +182,7 @@ public class InputTests : GameTest
         Probe back = Make<Probe>("Back"); back.gameObject.AddComponent<BoxCollider2D>();
         Probe front = Make<Probe>("Front"); front.gameObject.AddComponent<BoxCollider2D>();
         Probe away = Make<Probe>("Away"); away.gameObject.AddComponent<BoxCollider2D>(); away.transform.position = new Vector3(3, 0, 0);
-        InputManager input = InputManager.GetInstace();
+        InputManager input = InputManager.GetInstance();
         input.RaycastSingleObject = true;
         Engine.Step();
 

@@ -53,11 +53,11 @@ public class LevelTests : SceneTest
         Cmd("touch began " + Screen(p));
         Assert.True(Active("Kick_Arrow(Clone)"));
         // Touch 0 also acts as the mouse: the player gets OnMouseDrag and OnMouseUp through MyObject.
-        InputManager.GetInstace().enabled = false;
+        InputManager.GetInstance().enabled = false;
         Cmd("touch moved " + Screen(p + new Vector2(1.5f, 1.2f)));
         Assert.True(fill.GetFloat("_Offset") > 0f);
         Cmd("touch ended " + Screen(p + new Vector2(1.5f, 1.2f)));
-        InputManager.GetInstace().enabled = true;
+        InputManager.GetInstance().enabled = true;
         Assert.Equal(0f, fill.GetFloat("_Offset"));
         Assert.False(Active("Kick_Arrow(Clone)"));
         Cmd("frames 2");

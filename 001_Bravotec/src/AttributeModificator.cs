@@ -8,7 +8,7 @@ public class AttributeModificator : Attribute
 {
 	public string url;
 
-	private GameObject gOjbRef;
+	private GameObject gObjRef;
 	
 	class GetPost : MonoBehaviour
 	{

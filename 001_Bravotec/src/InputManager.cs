@@ -24,7 +24,7 @@ public class InputManager : MonoBehaviour {
 	/// Reuses or creates the shared "_MasterGame" object, which survives scene loads, so one
 	/// instance serves all scenes.
 	/// </summary>
-	public static InputManager GetInstace ()
+	public static InputManager GetInstance ()
 	{
 		if(mInstance == null)
 		{

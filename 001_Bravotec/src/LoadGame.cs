@@ -21,7 +21,7 @@ public class LoadGame : GameState<GeneralGameManager>
         LevelGameManager.GetInstance();
         UserPlayerManager.GetInstance();
         // Switches the input manager to raycast a single object.
-        InputManager.GetInstace().RaycastSingleObject = true;
+        InputManager.GetInstance().RaycastSingleObject = true;
 		FacebookManager.GetInstance();
 		gameLoaded = true;
 	}

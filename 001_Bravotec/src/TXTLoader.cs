@@ -30,7 +30,7 @@ public class TXTLoader
     ///  Return an empty string when the file does not exist
     /// </summary>
     
-    public static string LoadTxtEdtior(string fileName)
+    public static string LoadTxtEditor(string fileName)
     {
 
         Debug.Log(Application.persistentDataPath);

@@ -24,10 +24,10 @@ public class UserPlayerManager : MonoBehaviour {
 	
 	private Bravotec.Server.ServerCall.ServerCallComplete DelOnLocationSended;
 	
-	private static UserPlayerManager mInstace = null;
+	private static UserPlayerManager mInstance = null;
 	public static UserPlayerManager GetInstance()
 	{
-		if(mInstace == null)
+		if(mInstance == null)
 		{
 			GameObject go = GameObject.Find("_MasterGame");
 			if(go == null)
@@ -35,10 +35,10 @@ public class UserPlayerManager : MonoBehaviour {
 				go = new GameObject("_MasterGame");
 				DontDestroyOnLoad(go);
 			}
-			mInstace = go.AddComponent<UserPlayerManager>();
-			mInstace.Begin();
+			mInstance = go.AddComponent<UserPlayerManager>();
+			mInstance.Begin();
 		}
-		return mInstace;
+		return mInstance;
 	}
 	
 	private bool IS_INTERNAL_SAVE_ACTIVE{
