@@ -132,11 +132,11 @@ public class MiniGameLevel : BaseManager<MiniGameLevel>
         }
 		
 		int actualScore = score * counterMul;
-		MiniGameUIScore score2 = BaseManager<PoolManager>.GetInstance().InstantiatePoolObject("ScoreUI", showScoreAtPosition) as MiniGameUIScore;
+		MiniGameUIScore scoreUI = BaseManager<PoolManager>.GetInstance().InstantiatePoolObject("ScoreUI", showScoreAtPosition) as MiniGameUIScore;
         
         emptyObject.transform.position = showScoreAtPosition;
-        score2.transform.parent = emptyObject.transform;
-        score2.ExecuteBehaviour(showScoreAtPosition, "+" + actualScore);
+        scoreUI.transform.parent = emptyObject.transform;
+        scoreUI.ExecuteBehaviour(showScoreAtPosition, "+" + actualScore);
         actualGameScore += actualScore;
         actualUI.UpdateScore(actualGameScore.ToString());
 		hasFailed = false;

@@ -58,14 +58,14 @@ public class ParseManager : MonoBehaviour {
 					if (t.IsFaulted) {
 						Debug.LogException (t.Exception);
 					} else {
-						ParseObject retrievedScoreAgain = t.Result;
+						ParseObject package = t.Result;
 						
-						file = retrievedScoreAgain.Get<ParseFile> ("PackImage");
+						file = package.Get<ParseFile> ("PackImage");
 						
 						ParseInfo info = new ParseInfo ();
-						info.PackContainer = retrievedScoreAgain.Get<string> ("PackContainer");
-						info.PackName = retrievedScoreAgain.Get<string> ("PackName");
-						info.description = retrievedScoreAgain.Get<string> ("PackDescription");
+						info.PackContainer = package.Get<string> ("PackContainer");
+						info.PackName = package.Get<string> ("PackName");
+						info.description = package.Get<string> ("PackDescription");
 						info.TextureURL = file.Url.ToString ();
 						
 						dicInfo.Add (info.PackName, info);

@@ -185,9 +185,9 @@ public class StoreManager : MyObject {
         Load();
         ParseManager.GetInstance();
         ploader += LoadFromParseComplete;
-        string[] temporaryArray = new string[]{ "90BffwmwGt","O5nDL7xosM","8mztVnljPR","z7cc9sggbD","qA9GfCbblO","s7rmebc5Ps"};
-        expectedData = temporaryArray.Length;
-        ParseManager.GetInstance().LoadFromParse(ploader, "Package", temporaryArray);
+        string[] packageIds = new string[]{ "90BffwmwGt","O5nDL7xosM","8mztVnljPR","z7cc9sggbD","qA9GfCbblO","s7rmebc5Ps"};
+        expectedData = packageIds.Length;
+        ParseManager.GetInstance().LoadFromParse(ploader, "Package", packageIds);
 
         InvokeRepeating("WaitForData", 0.5f, 0.5f);
     }
@@ -350,14 +350,14 @@ public class StoreManager : MyObject {
         expectedData = info.Count;
         foreach (string key in info.Keys)
         {
-            ParseInfo temporary = new ParseInfo();
-            temporary.PackName = info[key].PackName;
-            Debug.Log(temporary.PackName);
-            temporary.PackContainer = info[key].PackContainer;
-            temporary.TextureURL = info[key].TextureURL;
-            temporary.description = info[key].description;
+            ParseInfo pack = new ParseInfo();
+            pack.PackName = info[key].PackName;
+            Debug.Log(pack.PackName);
+            pack.PackContainer = info[key].PackContainer;
+            pack.TextureURL = info[key].TextureURL;
+            pack.description = info[key].description;
 
-            mDicParseDataInStore.Add(temporary.PackName,temporary);
+            mDicParseDataInStore.Add(pack.PackName,pack);
         }
     }
 
@@ -405,17 +405,17 @@ public class StoreManager : MyObject {
     /// <returns>dictionary with the amount of balls</returns>
     private Dictionary<string, int> SplitInformation(string data)
     {
-        Dictionary<string,int> dicTemporary = new Dictionary<string, int>();
+        Dictionary<string,int> ballAmounts = new Dictionary<string, int>();
 
-        string[] temporary = data.Split(',');
+        string[] entries = data.Split(',');
 
-        foreach (string s in temporary)
+        foreach (string s in entries)
         {
-            var temporary2 = s.Split(':');
+            var nameAndAmount = s.Split(':');
 
-            dicTemporary.Add(temporary2[0], System.Convert.ToInt32(temporary2[1]));
+            ballAmounts.Add(nameAndAmount[0], System.Convert.ToInt32(nameAndAmount[1]));
         }
-        return dicTemporary;
+        return ballAmounts;
     }
 
     #endregion

@@ -126,21 +126,21 @@ public class StoreWindow : MonoBehaviour
             PurchasableItem item = Unibiller.GetPurchasableItemById(PackageName);
             PriceText.text = item.localizedPriceString;
 
-            foreach (var var in StoreManager.mDicParseDataInStore[PackageName].PacksInformation)
+            foreach (var ball in StoreManager.mDicParseDataInStore[PackageName].PacksInformation)
             {
                 GameObject go = Instantiate(PackageBallInfoPrefab) as GameObject;
                 
                 go.transform.SetParent(PackageInfoScrollContentOBJ.transform);
                 go.transform.localScale = new Vector3(1, 1, 1);
-                go.name = var.Key;
+                go.name = ball.Key;
 
                 BallsInfo BI = go.GetComponent<BallsInfo>();
                
-                BI.BallTextRef.text = "X " + var.Value;
+                BI.BallTextRef.text = "X " + ball.Value;
 
                 foreach (var BallSprite in BallsSprites)
                 {
-                    if(BallSprite.name == var.Key)
+                    if(BallSprite.name == ball.Key)
                     {
                         BI.BallImageRef.sprite = BallSprite;
                         break;
